@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common.Managers;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Common.Managers;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 /// <summary>

@@ -115,7 +115,7 @@ public class MusicMiniGame : MonoBehaviour
     /// Must run before the countdown, because StartMinigame uses the countdown instance and
     /// spawning uses the pools and pattern generator set up here.
     /// </summary>
-    public void InitMinigame(Action<float> onFinish)
+    public void InitMinigame(Action<float> onFinish = null)
     {
         onMusicgameFinish = onFinish;
         patternGenerator = new PatternGenerator();

@@ -2,7 +2,6 @@ using Common.Managers;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// Washing tool: in Foam mode it puts foam on touched vertices; in Water mode it rinses foamed

@@ -55,7 +55,7 @@ public class TransitionScreen : MonoBehaviour
         DontDestroyOnLoad(this);
     }
 
-	public void Uncover(Action afterUncover)
+	public void Uncover(Action afterUncover = null)
 	{
 		Manager.Get<SoundsManager>().PlaySound(AudioClipsList.instance.GetSound("tranission"));
 		this.afterUncover = afterUncover;

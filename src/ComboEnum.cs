@@ -1,0 +1,7 @@
+public enum ComboEnum
+{
+    Meh,
+    Good,
+    Great,
+    Perfect
+}

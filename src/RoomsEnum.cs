@@ -1,0 +1,7 @@
+public enum RoomsEnum
+{
+    Kitchen,
+    Bathroom,
+    Playroom,
+    Closet
+}

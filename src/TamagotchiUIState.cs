@@ -1,0 +1,5 @@
+using Common.Managers.States.UI;
+
+public class TamagotchiUIState<T> : UIState<T> where T : UIConnector
+{
+}

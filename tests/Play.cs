@@ -1,0 +1,42 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Runs the example (the start command's program) in a folder of its own on the given commands,
+/// as a player would, and returns what it printed.
+/// </summary>
+static class Play
+{
+    public static string NewFolder()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "pet-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    public static string Run(string commands, string dir = null, int seed = 1)
+    {
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = dir ?? NewFolder(),
+        };
+        start.Environment["RANDOM_SEED"] = seed.ToString();
+        using var process = Process.Start(start);
+        var error = process.StandardError.ReadToEndAsync();
+        process.StandardInput.Write(commands.Replace(";", "\n") + "\n");
+        process.StandardInput.Close();
+        var output = process.StandardOutput.ReadToEnd();
+        process.WaitForExit();
+        return output + error.Result;
+    }
+
+    /// <summary>The saved player data (PlayerPrefs file) of a run's folder.</summary>
+    public static string Saved(string dir)
+    {
+        return File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt"));
+    }
+}
