@@ -94,7 +94,6 @@ namespace UnityEngine
 		public static GameObject Prefab(string name) => new GameObject(name) { prefab = true };
 
 		public Transform transform => (Transform)components[0];
-		public GameObject gameObject => this;
 		internal bool IsPrefabPart => transform.root.gameObject.prefab;
 		public bool activeSelf => activeSelfValue;
 		public bool activeInHierarchy => activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);

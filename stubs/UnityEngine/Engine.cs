@@ -25,7 +25,7 @@ namespace UnityEngine
 		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static string pendingScene;
 		internal static bool building, running;
-		internal static int frame; static long[] T = new long[8];
+		internal static int frame;
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -53,12 +53,14 @@ namespace UnityEngine
 			}
 		}
 
-		static List<MonoBehaviour> Live() => SceneObjects(false).SelectMany(go => go.components).OfType<MonoBehaviour>().Where(mb => mb.live).ToList();
-
-		/// <summary>Calls a message method by name: any access, the most-derived one.</summary>
-		internal static void Send(MonoBehaviour mb, string name, object arg = null)
+		/// <summary>Calls a message method by name: any access, the most-derived one; a frame's message only to started, live behaviours.</summary>
+		internal static void Send(MonoBehaviour mb, string name, object arg = null, bool started = false)
 		{
 			MethodInfo m;
+			if (started && !(mb.started && mb.live))
+			{
+				return;
+			}
 			var key = (mb.GetType(), name);
 			if (!methods.TryGetValue(key, out m))
 			{
@@ -184,33 +186,16 @@ namespace UnityEngine
 		internal static void Frame()
 		{
 			frame++;
-			var sw = System.Diagnostics.Stopwatch.StartNew();
 			Time.time = frame * Time.fixedDeltaTime;
-			foreach (var mb in Live())
+			var live = SceneObjects(false).SelectMany(go => go.components).OfType<MonoBehaviour>().Where(mb => mb.live).ToList();
+			foreach (var mb in live.Where(mb => !mb.started).ToList())
 			{
-				if (mb.live && !mb.started)
-				{
-					mb.started = true;
-					Send(mb, "Start");
-				}
+				mb.started = true;
+				Send(mb, "Start");
 			}
-			T[0] += sw.ElapsedTicks; sw.Restart();
-			foreach (string message in new[] { "FixedUpdate", "Update" })
-			{
-				foreach (var mb in Live())
-				{
-					if (mb.live && mb.started)
-					{
-						Send(mb, message);
-					}
-				}
-				T[message.Length == 6 ? 1 : 2] += sw.ElapsedTicks; sw.Restart();
-				if (message == "FixedUpdate")
-				{
-					Physics.Step();
-				}
-				T[3] += sw.ElapsedTicks; sw.Restart();
-			}
+			live.ForEach(mb => Send(mb, "FixedUpdate", null, true));
+			Physics.Step();
+			live.ForEach(mb => Send(mb, "Update", null, true));
 			RunCoroutines(false);
 			foreach (var call in invokes.Where(c => Time.time >= c.due - 0.0001f).ToArray())
 			{
@@ -220,10 +205,7 @@ namespace UnityEngine
 					Send(call.owner, call.method);
 				}
 			}
-			T[4] += sw.ElapsedTicks; sw.Restart();
 			UI.Graphic.RebuildAll();
-			T[5] += sw.ElapsedTicks; sw.Restart();
-			if (frame % 1000 == 0) Console.WriteLine(string.Join(" ", T.Select(t => t / 10000)));
 			var list = pendingDestroys.ToArray();
 			pendingDestroys.Clear();
 			list.ToList().ForEach(DestroyNow);
@@ -392,7 +374,7 @@ namespace UnityEngine
 				}
 				return list;
 			}
-			if (generic == typeof(Dictionary<,>) || generic == typeof(HashSet<>))
+			if (generic == typeof(Dictionary<,>))
 			{
 				return Activator.CreateInstance(type, v);
 			}

@@ -36,7 +36,6 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 forward => new Vector3(0, 0, 1);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
 		public Vector3 normalized
@@ -90,7 +89,7 @@ namespace UnityEngine
 		}
 
 		// Unity's order: around z, then x, then y.
-		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, Vector3.forward);
+		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, new Vector3(0, 0, 1));
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
@@ -315,12 +314,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value;
-
-		public Keyframe(float time, float value)
-		{
-			this.time = time;
-			this.value = value;
-		}
 	}
 
 	/// <summary>Straight lines between keys (smoothstep for EaseInOut); the ends hold their values.</summary>
@@ -336,7 +329,7 @@ namespace UnityEngine
 
 		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd)) { smooth = true };
+			return new AnimationCurve(new Keyframe { time = timeStart, value = valueStart }, new Keyframe { time = timeEnd, value = valueEnd }) { smooth = true };
 		}
 
 		public float Evaluate(float time)

@@ -120,12 +120,6 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
-
 		public static void Save()
 		{
 			File.WriteAllLines(FileName, Values.Select(p => Escape(p.Key) + "=" + (p.Value is int ? "int" : p.Value is float ? "float" : "string") + ":"

@@ -109,7 +109,6 @@ namespace UnityEngine
 		Matrix4x4[] poses = new Matrix4x4[0];
 		BoneWeight[] weights = new BoneWeight[0];
 
-		public int subMeshCount = 1;
 		public int vertexCount => vertexList.Count;
 
 		public Vector3[] vertices
@@ -142,7 +141,7 @@ namespace UnityEngine
 			set { weights = (BoneWeight[])value.Clone(); }
 		}
 
-		/// <summary>Appends each mesh's vertices, triangles, colours and bone weights; one submesh each unless merged.</summary>
+		/// <summary>Appends each mesh's vertices, triangles, colours and bone weights (no submeshes kept).</summary>
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
 		{
 			var parts = combine.Where(ci => ci.mesh != null).ToArray();
@@ -165,7 +164,6 @@ namespace UnityEngine
 			triangleList = tris;
 			colorArray = cols.ToArray();
 			weights = bw.ToArray();
-			subMeshCount = mergeSubMeshes ? 1 : parts.Length;
 		}
 	}
 
@@ -264,7 +262,6 @@ namespace UnityEngine
 
 		public void SetTrigger(string name) => lastTrigger = name;
 		public void SetBool(string name, bool value) => bools[name] = value;
-		public bool GetBool(string name) => bools.ContainsKey(name) && bools[name];
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = lastTrigger };
 	}
 

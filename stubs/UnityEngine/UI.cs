@@ -66,11 +66,16 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public class Graphic : UIBehaviour
 	{
+		static HashSet<Graphic> changed = new HashSet<Graphic>();
 		Color colorValue = Color.white;
-		internal bool dirty = true;
 
 		public bool raycastTarget = true;
 		public RectTransform rectTransform => transform as RectTransform;
+
+		public Graphic()
+		{
+			changed.Add(this);
+		}
 
 		public Color color
 		{
@@ -78,16 +83,19 @@ namespace UnityEngine.UI
 			set
 			{
 				colorValue = value;
-				dirty = true;
+				changed.Add(this);
 			}
 		}
 
-		/// <summary>At the end of a frame each changed graphic builds its quad and its mesh effects modify it.</summary>
+		internal void SetDirty() => changed.Add(this);
+
+		/// <summary>At the end of a frame each changed, active graphic builds its quad and its mesh effects modify it.</summary>
 		internal static void RebuildAll()
 		{
-			foreach (var g in Engine.SceneObjects(false).SelectMany(go => go.components).OfType<Graphic>().Where(g => g.dirty && g.enabled).ToList())
+			changed.RemoveWhere(g => g.destroyed);
+			foreach (var g in changed.Where(g => g.isActiveAndEnabled && !g.gameObject.IsPrefabPart).ToList())
 			{
-				g.dirty = false;
+				changed.Remove(g);
 				var r = g.rectTransform.rect;
 				var vh = new VertexHelper();
 				foreach (int i in new[] { 0, 1, 2, 2, 3, 0 })
@@ -95,7 +103,7 @@ namespace UnityEngine.UI
 					var corner = new Vector3(r.x + (i == 2 || i == 3 ? r.width : 0), r.y + (i == 1 || i == 2 ? r.height : 0), 0);
 					vh.stream.Add(new UIVertex { position = corner, color = g.colorValue });
 				}
-				g.gameObject.GetComponentsInChildren<BaseMeshEffect>().Where(e => e.gameObject == g.gameObject && e.enabled).ToList().ForEach(e => e.ModifyMesh(vh));
+				g.gameObject.components.OfType<BaseMeshEffect>().Where(e => e.enabled).ToList().ForEach(e => e.ModifyMesh(vh));
 			}
 		}
 	}
@@ -114,7 +122,7 @@ namespace UnityEngine.UI
 			set
 			{
 				this.value = value ?? "";
-				dirty = true;
+				SetDirty();
 			}
 		}
 	}
@@ -142,24 +150,9 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 	}
 
-	/// <summary>Shows its text in textComponent when one is set.</summary>
 	public class InputField : Selectable
 	{
-		public Text textComponent;
-		string value = "";
-
-		public string text
-		{
-			get { return value; }
-			set
-			{
-				this.value = value ?? "";
-				if (textComponent != null)
-				{
-					textComponent.text = this.value;
-				}
-			}
-		}
+		public string text = "";
 	}
 
 	public class LayoutElement : UIBehaviour
