@@ -33,10 +33,12 @@ static class Gameplay
         MainMenuUi.Build(canvas);
         Popups.Build(canvas);
 
-        var petParent = Make("PetParent", null);
+        // Under the camera, so the pet stands in front of it in whichever room it faces.
+        var petParent = Make("PetParent", camera.transform);
         petParent.tag = "PetParent";
         var petCreator = Add<PetCreator>("PetCreator", null);
         petCreator.petPrefab = Pet.Build();
+        petCreator.petPosition = new Vector3(0, -1.5f, 3);
 
         Rooms.Build(camera);
         Closet.Catalogue();

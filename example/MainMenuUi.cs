@@ -8,6 +8,31 @@ static class MainMenuUi
     public static void Build(Transform canvas)
     {
         var menu = Screen<MainMenuConnector>("MainMenu", canvas);
-        menu.gameObject.AddComponent<MainMenu>();
+        var main = menu.gameObject.AddComponent<MainMenu>();
+        main.foodBar = Meter("FoodMeter", "Food", menu.transform);
+        main.bathBar = Meter("BathMeter", "Bath", menu.transform);
+        main.funBar = Meter("FunMeter", "Fun", menu.transform);
+
+        main.petNameButton = Ui<Button>("PetName", menu.transform);
+        main.petNameText = Label("Name", main.petNameButton.transform);
+
+        main.soundButton = Ui<Button>("Sound", menu.transform);
+        Ui<Image>("icon_on", main.soundButton.transform);
+        Ui<Image>("icon_off", main.soundButton.transform);
+
+        main.kitchenButton = Ui<Button>("Kitchen", menu.transform);
+        main.bathroomButton = Ui<Button>("Bathroom", menu.transform);
+        main.playroomButton = Ui<Button>("Playroom", menu.transform);
+        main.closetButton = Ui<Button>("Closet", menu.transform);
+        main.upgradeButton = Ui<Button>("Upgrade", menu.transform);
+    }
+
+    /// <summary>A ProgressBar with its fill and its text ("N%").</summary>
+    static ProgressBar Meter(string name, string textName, Transform parent)
+    {
+        var bar = Ui<ProgressBar>(name, parent);
+        bar.fill = Ui<Image>("Fill", bar.transform).transform;
+        Label(textName, bar.transform);
+        return bar;
     }
 }

@@ -20,5 +20,30 @@ static class Popups
         var tutorial = Screen<TutorialWindowConnector>("TutorialWindow", canvas);
         tutorial.messageText = Label("TutorialText", tutorial.transform);
         tutorial.okButton = Ui<Button>("TutorialOk", tutorial.transform);
+
+        var decide = Screen<DecidePopupConnector>("DecidePopup", canvas);
+        decide.messageText = Label("DecideMessage", decide.transform);
+        decide.noButton = Ui<Button>("No", decide.transform);
+        decide.yesButton = Ui<Button>("Yes", decide.transform);
+
+        var message = Screen<PopupMessageConnector>("MessagePopup", canvas);
+        message.titleText = Label("MessageTitle", message.transform);
+        message.messageText = Label("MessageText", message.transform);
+        message.closeButton = Ui<Button>("MessageClose", message.transform);
+
+        var rateUs = Screen<RateUsStateConnector>("RateUs", canvas);
+        Label("RateTitle", rateUs.transform, "Do you like the game? Rate us!");
+        rateUs.stars = new Button[5];
+        for (int i = 0; i < 5; i++)
+        {
+            rateUs.stars[i] = Ui<Button>("Star" + (i + 1), rateUs.transform);
+        }
+        rateUs.applyButton = Ui<Button>("Rate", rateUs.transform);
+        rateUs.returnButton = Ui<Button>("RateReturn", rateUs.transform);
+
+        var support = Screen<SupportStateConnector>("Support", canvas);
+        support.messageText = Label("SupportMessage", support.transform);
+        support.emailInput = Ui<InputField>("SupportEmail", support.transform);
+        support.returnButton = Ui<Button>("SupportReturn", support.transform);
     }
 }

@@ -470,8 +470,8 @@ public class MusicMiniGame : MonoBehaviour
 
         missCount++;
         Manager.Get<SoundsManager>().PlaySound(AudioClipsList.instance.GetSound("fail"));
-        // Ends after the fourth miss, though the lives shown drop to 0 after three.
-        if (missCount > 3)
+        // Ends at the third miss, when the lives shown (3 - misses) drop to 0.
+        if (missCount >= 3)
         {
             FinishMusicgame();
         }

@@ -19,6 +19,9 @@ public class NamingPopupConnector : UIConnector {
         input.text = name;
 		// Close is hidden during the tutorial, so a name has to be accepted.
 		closeButton.gameObject.SetActive(!isTutorial);
+		// Cleared first so a popup opened again does not stack handlers from the last time.
+		closeButton.onClick.RemoveAllListeners();
+		acceptButton.onClick.RemoveAllListeners();
         closeButton.onClick.AddListener (() => {
 			Manager.Get<StateMachineManager> ().PopState ();
 		});

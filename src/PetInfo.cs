@@ -414,13 +414,13 @@ public class PetInfo : MonoBehaviour
   }
 
   /// <summary>
-  /// Empties all three slots without writing to player data.
+  /// Empties all three slots; with save, player data records -1 for each.
   /// </summary>
   public void ClearClothesAll(bool save = true)
   {
-    ClearClothes(ClothesCategories.Body, false);
-    ClearClothes(ClothesCategories.Head, false);
-    ClearClothes(ClothesCategories.Legs, false);
+    ClearClothes(ClothesCategories.Body, save);
+    ClearClothes(ClothesCategories.Head, save);
+    ClearClothes(ClothesCategories.Legs, save);
   }
 
   public void ClearClothes(ClothesCategories upgrade, bool save = true)

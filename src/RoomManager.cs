@@ -9,6 +9,10 @@ public class RoomManager : MonoBehaviour
     public float normalFieldOfView = 60;
     public float zoomTime = 0.5f;
     public AnimationCurve zoomAnimation = AnimationCurve.EaseInOut(0, 0, 1, 1);
+    public float rotateTime = 0.5f;
+    public AnimationCurve rotateAnimation = AnimationCurve.EaseInOut(0, 0, 1, 1);
+
+    public List<Room> rooms = new List<Room>();
 
     // Names of the objects that get the "Action" trigger when tapped.
     public List<string> clicableElements = new List<string>();
@@ -24,6 +28,9 @@ public class RoomManager : MonoBehaviour
 
     private Vector3 originalCameraPosition;
     private Room currentRoom;
+    private bool isRotating;
+    // The catalogue's items are prefabs, kept across scene loads, so it is filled once.
+    private static bool clothesAdded;
 
     void Awake()
     {
@@ -32,8 +39,53 @@ public class RoomManager : MonoBehaviour
             originalCameraPosition = cameraToRotate.transform.position;
     }
 
+    /// <summary>
+    /// Creates and dresses the pet and enters the saved room at once.
+    /// </summary>
     public void Init()
     {
+        MainMenu.currentPet = FindObjectOfType<PetCreator>().CreateNewPet().GetComponent<PetInfo>();
+        if (!clothesAdded)
+        {
+            clothesAdded = true;
+            SharedItemsCollection.Instance.AddItemsToTheList(FindObjectOfType<GameObjectList>());
+        }
+        MainMenu.currentPet.SetClothes(DataManager.Instance.playerData.currentClothes, false);
+
+        currentRoom = getRoom(DataManager.Instance.playerData.currentRoom);
+        currentRoom.prepareRoomForEnter();
+        // A room stands turned to the Y angle from which the camera faces it.
+        cameraToRotate.transform.eulerAngles = cameraToRotate.transform.eulerAngles.WithY(currentRoom.transform.eulerAngles.y);
+        currentRoom.onRoomEnter();
+    }
+
+    /// <summary>
+    /// Refused while the camera turns or the current room's menu keeps the player in it.
+    /// </summary>
+    public void GoToRoom(RoomsEnum room)
+    {
+        if (isRotating || !MainMenu.Instance.roomMenu.CanChangeRoom())
+            return;
+
+        currentRoom.onRoomLeave();
+        currentRoom = getRoom(room);
+        currentRoom.prepareRoomForEnter();
+
+        isRotating = true;
+        float startAngle = cameraYRot();
+        // The shortest way round, e.g. from 270 to 360 rather than to 0.
+        float targetAngle = startAngle + (currentRoom.transform.eulerAngles.y - startAngle + 540) % 360 - 180;
+        Tweener.instance.AddTween(new CameraRotateTween(cameraToRotate, targetAngle, startAngle, rotateTime, rotateAnimation, () =>
+        {
+            isRotating = false;
+            currentRoom.onRoomEnter();
+            MainMenu.Instance.UpdateData();
+        }));
+    }
+
+    private Room getRoom(RoomsEnum room)
+    {
+        return rooms.Find(r => r.roomType == room);
     }
 
     public void GoToFakeRoom(RoomsEnum room, int level)

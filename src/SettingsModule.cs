@@ -122,10 +122,9 @@ public class SettingsModule : ModelModule
         descriptions.AddDescription(keyRoomUpgradeAdsCost(), 1);
         descriptions.AddDescription(keyTutorialReward(), 2);
 
-        // Split only on commas, so "Rascal.Teddy Bear" stays one entry and "Kitten" appears twice;
-        // spaces inside a name are kept.
+        // Split only on commas, so "Kitten" appears twice; spaces inside a name are kept.
         descriptions.AddDescription(keyNames(), "John,Puppy,Kitten,Yo,Angel 12,Annie0x0,poke_lol,Buddy,Bunny,Candy,Cookie,"
-            + "Doggie,Flipper,Fondling,Joker,Kitten,Lollipop,Pal,Paw,Rascal.Teddy Bear,Cupcake,Muffin,Ginger");
+            + "Doggie,Flipper,Fondling,Joker,Kitten,Lollipop,Pal,Paw,Rascal,Teddy Bear,Cupcake,Muffin,Ginger");
 
         // Keys built from MeterType names lowercased, so only meters named Food, Dirt and Fun find
         // these defaults.

@@ -2,11 +2,32 @@ using Xunit;
 
 public class StartTests
 {
+    const string Start = "wait 1;tap Play;wait 2;";
+
     [Fact]
-    public void TitleShowsPlayAndPlayLeavesIt()
+    public void NewPlayerNamesThePetAndTheNextRunKeepsIt()
     {
-        var output = Play.Run("wait 1;show;tap Play;wait 2;show");
+        var dir = Play.NewFolder();
+        var output = Play.Run("wait 1;show;tap Play;wait 2;show;type Rex;tap Accept;wait 1;show", dir);
         Assert.Contains("[Play]", output);
-        Assert.Contains("sound tranission", output);
+        Assert.Matches("NameInput: <.+>", output);
+        Assert.Matches(@"Food: \d+%\nBath: \d+%\nFun: \d+%\n\[PetName\]\nName: Rex\n", output.Replace("\r", ""));
+
+        // The name button renames the pet, again and again, over the menu.
+        var again = Play.Run(Start + "show;tap PetName;type Max;tap Accept;tap PetName;type Leo;tap Accept;wait 1;show", dir);
+        Assert.Contains("Name: Rex", again);
+        Assert.DoesNotContain("NameInput", again);
+        Assert.Contains("Name: Leo", again);
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(again, @"\[Kitchen\]\n").Count);
+    }
+
+    [Fact]
+    public void SoundButtonSwitchesTheSoundOffAndOn()
+    {
+        var dir = Play.NewFolder();
+        Play.Run(Start + "tap Accept;wait 1;tap Sound", dir);
+        var off = Play.Run(Start + "tap Sound", dir);
+        Assert.DoesNotContain("sound ", off);
+        Assert.Contains("sound tranission", Play.Run(Start, dir));
     }
 }

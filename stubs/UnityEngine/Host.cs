@@ -104,7 +104,7 @@ namespace UnityEngine
 		// Active objects under canvases, in drawing order: later ones are drawn on top.
 		static List<GameObject> Drawn() => Engine.SceneObjects(false).Where(go => UnderCanvas(go.transform)).ToList();
 
-		/// <summary>A button as [NAME] (with " (off)" when not interactable), a text as NAME: TEXT, an input field as NAME: &lt;TEXT&gt;.</summary>
+		/// <summary>A button as [NAME] (with " (off)" when not interactable), a text as NAME: TEXT (unless transparent), an input field as NAME: &lt;TEXT&gt;.</summary>
 		static void Show(GameObject go)
 		{
 			var field = go.GetComponent<InputField>();
@@ -123,7 +123,7 @@ namespace UnityEngine
 			{
 				Console.Out.WriteLine("[" + go.name + "]" + (button.interactable ? "" : " (off)"));
 			}
-			if (text != null && text.enabled)
+			if (text != null && text.enabled && text.color.a > 0)
 			{
 				Console.Out.WriteLine(go.name + ": " + text.text.Replace("\r", "").Replace("\n", " "));
 			}

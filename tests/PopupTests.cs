@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Common.Managers;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rate-us prompt and support (from the start command), the yes/no and message popups (in this process).</summary>
+public class RateUsTests
+{
+    [Fact]
+    public void AfterPlayTimePromptLeadsToSupportAndFiveStarsRateForGood()
+    {
+        var dir = Play.NewFolder();
+        Play.Run("wait 1;tap Play;wait 300", dir);
+        var output = Play.Run("wait 1;tap Play;wait 2;show;tap Star3;tap Rate;show;tap SupportReturn;show;tap Star5;tap Rate", dir);
+        Assert.Contains("RateTitle:", output);
+        Assert.Contains("SupportMessage: Sorry to hear that! Tell us what we can do better.", output);
+        Assert.DoesNotContain("SupportEmail", output);
+        Assert.True(output.LastIndexOf("RateTitle:") > output.LastIndexOf("SupportMessage:"));
+        Assert.Contains("url market://details?id=com.example.pet", output);
+
+        // Past the next reminder time (first one plus the interval), a rated game asks no more.
+        Assert.DoesNotContain("RateTitle:", Play.Run("wait 700;tap Play;wait 2;show", dir));
+    }
+}
+
+/// <summary>
+/// The example's start run in this process (once), so a caller can open a popup through the state
+/// machine; the save goes to a folder of its own.
+/// </summary>
+static class InProcessGame
+{
+    public static void Start()
+    {
+        if (UnityEngine.Object.FindObjectOfType<DecidePopupConnector>(true) == null)
+        {
+            Directory.SetCurrentDirectory(Play.NewFolder());
+            Console.SetIn(new StringReader("wait 1\ntap Play\nwait 2"));
+            Assembly.Load("Example").EntryPoint.Invoke(null, null);
+        }
+    }
+
+    /// <summary>Runs the commands (split at ';') and returns what was printed.</summary>
+    public static string Run(string commands)
+    {
+        return Printed(() => Host.Run(new StringReader(commands.Replace(";", "\n"))));
+    }
+
+    public static string Printed(Action action)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        action();
+        Console.SetOut(console);
+        return output.ToString();
+    }
+}
+
+[Collection("engine")]
+public class PopupTests
+{
+    [Fact]
+    public void CallersYesNoPopupRunsItsCallbackAndCloses()
+    {
+        InProcessGame.Start();
+        var machine = Manager.Get<StateMachineManager>();
+        var below = machine.currentState;
+        int yes = 0, no = 0;
+        machine.PushState<DecidePopupState>(new DecidePopupParams(() => yes++, () => no++, "Sell the hat?"));
+        var output = InProcessGame.Run("show;tap Yes;wait 0.1;show");
+        Assert.Contains("DecideMessage: Sell the hat?", output);
+        Assert.Equal(1, Regex.Matches(output, @"\[Yes\]").Count);
+        Assert.Equal((1, 0), (yes, no));
+        Assert.Same(below, machine.currentState);
+    }
+
+    [Fact]
+    public void MessagePopupShowsItsTextsAndClosesWithItsButton()
+    {
+        InProcessGame.Start();
+        var machine = Manager.Get<StateMachineManager>();
+        var below = machine.currentState;
+        machine.PushState<PopupMessageState>();
+        UnityEngine.Object.FindObjectOfType<PopupMessageConnector>().Init("No connection", "Oops");
+        var output = InProcessGame.Run("show;tap MessageClose;wait 0.1;show");
+        Assert.Contains("MessageTitle: Oops", output);
+        Assert.Equal(1, Regex.Matches(output, "MessageText: No connection").Count);
+        Assert.Same(below, machine.currentState);
+    }
+}
