@@ -25,6 +25,7 @@ static class MainMenuUi
         main.playroomButton = Ui<Button>("Playroom", menu.transform);
         main.closetButton = Ui<Button>("Closet", menu.transform);
         main.upgradeButton = Ui<Button>("Upgrade", menu.transform);
+        main.socialButton = Ui<Button>("Social", menu.transform);
     }
 
     /// <summary>A ProgressBar with its fill and its text ("N%").</summary>

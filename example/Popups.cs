@@ -45,5 +45,7 @@ static class Popups
         support.messageText = Label("SupportMessage", support.transform);
         support.emailInput = Ui<InputField>("SupportEmail", support.transform);
         support.returnButton = Ui<Button>("SupportReturn", support.transform);
+
+        Social.Build(canvas);
     }
 }

@@ -23,6 +23,7 @@ public class CliclableReward : MonoBehaviour {
     public void InitWithItem(int itemId, Action onFinish) {
         rewardText.text = Manager.Get<TranslationsManager>().GetText("reward.item", "You got one!");
         rewardIcon.sprite = ItemElement.LoadImage(itemId);
+        gameObject.AddComponent<DestroyMe>().Init(3f, onFinish);
     }
 
     public void SetText(string text) {
@@ -38,8 +39,7 @@ public class CliclableReward : MonoBehaviour {
         rewardText.text = string.Format(Manager.Get<TranslationsManager>().GetText("reward.consumable", "You got one {0}!"), Manager.Get<TranslationsManager>().GetText(consumKey, string.Empty));
         rewardIcon.sprite = getConsum(consumable);
 
-        // Only the consumable path schedules self-destruction and calls onFinish after 3 seconds,
-        // while InitWithItem never uses its callback.
+        // Like the item path, closes itself and calls onFinish after 3 seconds.
         gameObject.AddComponent<DestroyMe>().Init(3f, onFinish);
     }
 

@@ -23,6 +23,8 @@ public class MainMenu : MonoBehaviour
     public Button playroomButton;
     public Button closetButton;
     public Button upgradeButton;
+    public Button socialButton;
+    public CliclableReward rewardPopup;
 
     private bool clickingEnabled = true;
     // Meters fall over time, so they are shown again every second while the menu is up.
@@ -55,6 +57,7 @@ public class MainMenu : MonoBehaviour
             RoomManager.instance.getCurrentRoom().upgradeRoom();
             UpdateData();
         });
+        socialButton.onClick.AddListener(() => Manager.Get<StateMachineManager>().PushState<SocialState>());
     }
 
     void Update()
@@ -65,6 +68,58 @@ public class MainMenu : MonoBehaviour
             timeToUpdate = 1;
             UpdateData();
         }
+        // As SocialConnector does on its screen, taps on the room are taken while the menu is on top.
+        if (clickingEnabled && Input.GetMouseButtonDown(0) && Manager.Get<StateMachineManager>().currentState is MainMenuState)
+        {
+            Ray ray = RoomManager.instance.cameraToRotate.ScreenPointToRay(Input.mousePosition);
+            RaycastHit rayHit;
+            if (Physics.Raycast(ray, out rayHit))
+            {
+                CheckHitable(rayHit.collider.gameObject);
+            }
+        }
+    }
+
+    private void CheckHitable(GameObject hitted)
+    {
+        PackageSpawner spawner = RoomManager.instance.getCurrentRoom().packagePlace.GetComponent<PackageSpawner>();
+        if (hitted == spawner.packageInstance)
+        {
+            if (!PackageSpawner.isAnimating)
+                spawner.AnimateOpen();
+        }
+        else if (hitted == currentPet.gameObject)
+        {
+            currentPet.PetThePet();
+            DataManager.Instance.AddToMeter(Manager.Get<ModelManager>().settingsModel.GetHappinessFromPetting(), MeterType.Fun);
+            UpdateData();
+        }
+        else if (RoomManager.instance.clicableElements.Contains(hitted.name))
+        {
+            hitted.GetComponent<Animator>().SetTrigger("Action");
+            if (hitted.GetComponent<ForceObject>() != null)
+                hitted.GetComponent<ForceObject>().TouchIt();
+            if (Random.value < Manager.Get<ModelManager>().settingsModel.GetItemProbabilityFromClick())
+            {
+                // A random item of those the player cannot use yet, if any is left.
+                var lockedItems = SharedItemsCollection.Instance.allSharedItems.FindAll(item => !DataManager.Instance.canUseItem(item.uniqueID));
+                if (lockedItems.Count > 0)
+                    GiveItem(lockedItems[Random.Range(0, lockedItems.Count)].uniqueID);
+            }
+        }
+    }
+
+    private void GiveItem(int itemId)
+    {
+        DataManager.Instance.playerData.UnlockItem(itemId);
+        ShowReward().InitWithItem(itemId, null);
+    }
+
+    private CliclableReward ShowReward()
+    {
+        CliclableReward reward = Instantiate(rewardPopup);
+        reward.transform.SetParent(transform, false);
+        return reward;
     }
 
     /// <summary>
@@ -76,9 +131,32 @@ public class MainMenu : MonoBehaviour
         setMeter(foodBar, MeterType.Food);
         setMeter(bathBar, MeterType.Dirt);
         setMeter(funBar, MeterType.Fun);
+        currentPet.SetCleanLevel(DataManager.Instance.playerData.GetMeter(MeterType.Dirt) / 100f);
         petNameText.text = DataManager.Instance.playerData.petName;
         upgradeButton.gameObject.SetActive(!RoomManager.instance.getCurrentRoom().IsRoomMaximazed());
         EnableAll(Manager.Get<StateMachineManager>().currentState is MainMenuState);
+        ShowTutorialHand();
+        // The tutorial's reward item is given once, when the menu first shows after the tutorial.
+        int tutorialReward = Manager.Get<ModelManager>().settingsModel.GetTutorialReward();
+        if (!Tutorial.haveTutorialNotEnded && !DataManager.Instance.playerData.unlockedItems.Contains(tutorialReward))
+            GiveItem(tutorialReward);
+    }
+
+    /// <summary>
+    /// Points the tutorial hand at the room's button for the step, then at the control to use in the room.
+    /// </summary>
+    private void ShowTutorialHand()
+    {
+        KitchenMenu kitchenMenu = roomMenu as KitchenMenu;
+        PlayroomMenu playroomMenu = roomMenu as PlayroomMenu;
+        if (Tutorial.IsStepEqual(TutorialSteps.GoToClothes))
+            OnTopShow.Instance.ShowTutorialHand(closetButton.gameObject);
+        else if (Tutorial.IsStepEqual(TutorialSteps.Feeding))
+            OnTopShow.Instance.ShowTutorialHand(kitchenMenu != null ? kitchenMenu.foodSpawnButtons[0].gameObject : kitchenButton.gameObject);
+        else if (Tutorial.IsStepEqual(TutorialSteps.Minigame))
+            OnTopShow.Instance.ShowTutorialHand(playroomMenu != null ? playroomMenu.musicButton.gameObject : playroomButton.gameObject);
+        else
+            OnTopShow.Instance.HideHand();
     }
 
     private void setMeter(ProgressBar bar, MeterType meter)
@@ -97,7 +175,7 @@ public class MainMenu : MonoBehaviour
 
     public void EnableAll(bool enable)
     {
-        foreach (Button button in new[] { petNameButton, soundButton, kitchenButton, bathroomButton, playroomButton, closetButton, upgradeButton })
+        foreach (Button button in new[] { petNameButton, soundButton, kitchenButton, bathroomButton, playroomButton, closetButton, upgradeButton, socialButton })
         {
             button.interactable = enable;
         }
@@ -113,5 +191,7 @@ public class MainMenu : MonoBehaviour
 
     public void OnConsumableGot(ConsumableType type, int count)
     {
+        ShowReward().InitWithConsumable(type, null);
+        UpdateData();
     }
 }

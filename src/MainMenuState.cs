@@ -44,6 +44,7 @@ public class MainMenuState : TamagotchiUIState<MainMenuConnector> {
         float chestTime = Manager.Get<ModelManager>().settingsModel.GetChestSpawnTime();
         float chestPorcentage = Manager.Get<ModelManager>().settingsModel.GetChestSpawnProbability();
 
+        GlobalInvoker.Instance.addToInvoke(new FirstPackageSpawnerInvoke(Manager.Get<ModelManager>().settingsModel.GetIChestSpawnFirstChest()));
         GlobalInvoker.Instance.addToInvoke(new PackageSpawnerInvoke(chestTime, chestPorcentage));
         GlobalInvoker.Instance.addToInvoke(new IdleInvoke(2));
     }

@@ -88,8 +88,22 @@ public class RoomManager : MonoBehaviour
         return rooms.Find(r => r.roomType == room);
     }
 
+    /// <summary>
+    /// A visited pet's room at its level, saving neither; the room's menu stays hidden.
+    /// </summary>
     public void GoToFakeRoom(RoomsEnum room, int level)
     {
+        if (isRotating || !MainMenu.Instance.roomMenu.CanChangeRoom())
+            return;
+
+        currentRoom.onRoomLeave();
+        currentRoom = getRoom(room);
+        currentRoom.setLevel(level, false);
+
+        isRotating = true;
+        float startAngle = cameraYRot();
+        float targetAngle = startAngle + (currentRoom.transform.eulerAngles.y - startAngle + 540) % 360 - 180;
+        Tweener.instance.AddTween(new CameraRotateTween(cameraToRotate, targetAngle, startAngle, rotateTime, rotateAnimation, () => isRotating = false));
     }
 
     public Room getCurrentRoom()

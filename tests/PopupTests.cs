@@ -13,13 +13,17 @@ public class RateUsTests
     public void AfterPlayTimePromptLeadsToSupportAndFiveStarsRateForGood()
     {
         var dir = Play.NewFolder();
-        Play.Run("wait 1;tap Play;wait 300", dir);
-        var output = Play.Run("wait 1;tap Play;wait 2;show;tap Star3;tap Rate;show;tap SupportReturn;show;tap Star5;tap Rate", dir);
+        Play.Run("wait 1;tap Play;wait 2;tap Accept;wait 300", dir);
+        var output = Play.Run("wait 1;tap Play;wait 2;show;tap Star3;tap Rate;show;tap SupportReturn;show;tap Star5;tap Rate;wait 1;show", dir);
         Assert.Contains("RateTitle:", output);
         Assert.Contains("SupportMessage: Sorry to hear that! Tell us what we can do better.", output);
         Assert.DoesNotContain("SupportEmail", output);
         Assert.True(output.LastIndexOf("RateTitle:") > output.LastIndexOf("SupportMessage:"));
         Assert.Contains("url market://details?id=com.example.pet", output);
+        // The prompt closes onto the live main menu.
+        var after = output.Substring(output.LastIndexOf("url market://"));
+        Assert.Contains("[Kitchen]", after);
+        Assert.DoesNotContain("(off)", after);
 
         // Past the next reminder time (first one plus the interval), a rated game asks no more.
         Assert.DoesNotContain("RateTitle:", Play.Run("wait 700;tap Play;wait 2;show", dir));

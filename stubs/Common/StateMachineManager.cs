@@ -17,9 +17,12 @@ namespace Common.Managers
             get { return states.Count > 0 ? states[states.Count - 1] : null; }
         }
 
+        /// <summary>
+        /// Replaces the current (top) state; the states under it stay as they are.
+        /// </summary>
         public void SetState<T>(StartParameter startParameter = null) where T : State
         {
-            while (states.Count > 0)
+            if (states.Count > 0)
             {
                 EndTop();
             }
