@@ -56,6 +56,7 @@ static class Gameplay
 
         var onTop = Ui<OnTopShow>("OnTopShow", canvas);
         onTop.tutorialHand = Ui<Image>("TutorialHand", onTop.transform).gameObject;
+        Label("Hand", onTop.tutorialHand.transform, "tap here");
         onTop.tutorialHand.SetActive(false);
 
         Add<GlobalInvoker>("GlobalInvoker", null);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using static Kit;
@@ -26,6 +27,21 @@ static class MainMenuUi
         main.closetButton = Ui<Button>("Closet", menu.transform);
         main.upgradeButton = Ui<Button>("Upgrade", menu.transform);
         main.socialButton = Ui<Button>("Social", menu.transform);
+        main.rewardPopup = RewardPopup();
+    }
+
+    /// <summary>The reward popup prefab: its text, its icon and a sprite per consumable.</summary>
+    static CliclableReward RewardPopup()
+    {
+        var reward = Prefab("RewardPopup", typeof(RectTransform), typeof(CliclableReward)).GetComponent<CliclableReward>();
+        reward.rewardText = Label("RewardText", reward.transform);
+        reward.rewardIcon = Ui<Image>("RewardIcon", reward.transform);
+        reward.consumables = new List<CliclableReward.ConsumableElement>();
+        foreach (ConsumableType type in System.Enum.GetValues(typeof(ConsumableType)))
+        {
+            reward.consumables.Add(new CliclableReward.ConsumableElement { type = type, sprite = Sprite(type.ToString().ToLower()) });
+        }
+        return reward;
     }
 
     /// <summary>A ProgressBar with its fill and its text ("N%").</summary>

@@ -14,6 +14,7 @@ public static class Pet
         var pet = Prefab("Pet", typeof(PetInfo), typeof(Animator), typeof(PetMaterialsContainer), typeof(SphereCollider));
         pet.GetComponent<SphereCollider>().isTrigger = true;
         pet.GetComponent<SphereCollider>().radius = 0.6f;
+        pet.GetComponent<SphereCollider>().center = new Vector3(0, 0.5f, 0);
         var info = pet.GetComponent<PetInfo>();
         info.petName = "cat";
         info.mainPetMaterial = new Material(Shader.Find("Pets/Body"));

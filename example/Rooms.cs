@@ -25,6 +25,17 @@ static class Rooms
             Room(RoomsEnum.Playroom, 180, Playroom.MenuPrefab(), furniture, gift, "ToyBox", "Rug", "Slide"),
             Room(RoomsEnum.Closet, 270, Closet.MenuPrefab(), furniture, gift, "Wardrobe", "Shelf"),
         };
+
+        // The playroom's toys, left of the pet as the camera sees them; a tap plays their action and pushes the ball.
+        var teddy = Make("Teddy", manager.rooms[2].transform, typeof(Animator), typeof(BoxCollider));
+        teddy.transform.localPosition = new Vector3(-1.4f, 0.3f, 1.2f);
+        teddy.GetComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
+        var ball = Make("Ball", manager.rooms[2].transform, typeof(Animator), typeof(SphereCollider), typeof(Rigidbody), typeof(ForceObject));
+        ball.transform.localPosition = new Vector3(-1, 0.25f, 0.3f);
+        ball.GetComponent<SphereCollider>().radius = 0.25f;
+        ball.GetComponent<ForceObject>().forceToAdd = new Vector3(-50, 100, 0);
+        ball.GetComponent<ForceObject>().isGlobal = true;
+        manager.clicableElements = new List<string> { "Teddy", "Ball" };
     }
 
     /// <summary>

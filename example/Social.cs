@@ -8,7 +8,7 @@ static class Social
 {
     public static void Build(Transform canvas)
     {
-        var social = Screen<SocialConnector>("Social", canvas);
+        var social = Screen<SocialConnector>("SocialScreen", canvas);
         social.closeButton = Ui<Button>("SocialClose", social.transform);
         social.nameOfPet = Label("VisitedName", social.transform);
         social.likeButton = Make("Like", social.transform, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();

@@ -192,6 +192,8 @@ public class MainMenu : MonoBehaviour
     public void OnConsumableGot(ConsumableType type, int count)
     {
         ShowReward().InitWithConsumable(type, null);
+        // As after a thrown food, the room's menu shows the new counts.
+        RoomManager.instance.getCurrentRoom().ReinitializeUI();
         UpdateData();
     }
 }

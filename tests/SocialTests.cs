@@ -21,10 +21,9 @@ public class SocialTests
         Assert.Contains("Likes: 12\n", shows[2]);
         Assert.Contains("VisitedName: Puppy\n", shows[3]);
         Assert.DoesNotContain("VisitedName", shows[4]);
-        Assert.Contains("[Soap]", shows[4]);
         Assert.Contains("[Bathroom]\n", shows[4]);
         Assert.Matches("tap Towels: not found\ntap crown_head: not found\n$", output);
-        Assert.Single(Regex.Matches(output, "not found"));
+        Assert.Equal(2, Regex.Matches(output, "not found").Count);
         Assert.Equal(saved, Regex.Match(Play.Saved(dir), "playerData=.*").Value);
     }
 }

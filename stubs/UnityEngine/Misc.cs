@@ -54,9 +54,8 @@ namespace UnityEngine
 		public static void Log(object message) => Console.Out.WriteLine(message);
 		public static void LogError(object message) => Console.Out.WriteLine(message);
 
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-		{
-		}
+		// The line the editor would draw, printed as `ray START DIR`.
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) => Console.Out.WriteLine("ray " + start + " " + dir);
 	}
 
 	public static class Application
