@@ -70,16 +70,26 @@ public class RoomManager : MonoBehaviour
         currentRoom.onRoomLeave();
         currentRoom = getRoom(room);
         currentRoom.prepareRoomForEnter();
+        turnToCurrentRoom(() =>
+        {
+            currentRoom.onRoomEnter();
+            MainMenu.Instance.UpdateData();
+        });
+    }
 
+    /// <summary>
+    /// Turns the camera to face the current room, the shortest way round (e.g. from 270 to 360
+    /// rather than to 0), then runs onTurned.
+    /// </summary>
+    private void turnToCurrentRoom(System.Action onTurned)
+    {
         isRotating = true;
         float startAngle = cameraYRot();
-        // The shortest way round, e.g. from 270 to 360 rather than to 0.
         float targetAngle = startAngle + (currentRoom.transform.eulerAngles.y - startAngle + 540) % 360 - 180;
         Tweener.instance.AddTween(new CameraRotateTween(cameraToRotate, targetAngle, startAngle, rotateTime, rotateAnimation, () =>
         {
             isRotating = false;
-            currentRoom.onRoomEnter();
-            MainMenu.Instance.UpdateData();
+            onTurned();
         }));
     }
 
@@ -99,11 +109,7 @@ public class RoomManager : MonoBehaviour
         currentRoom.onRoomLeave();
         currentRoom = getRoom(room);
         currentRoom.setLevel(level, false);
-
-        isRotating = true;
-        float startAngle = cameraYRot();
-        float targetAngle = startAngle + (currentRoom.transform.eulerAngles.y - startAngle + 540) % 360 - 180;
-        Tweener.instance.AddTween(new CameraRotateTween(cameraToRotate, targetAngle, startAngle, rotateTime, rotateAnimation, () => isRotating = false));
+        turnToCurrentRoom(() => { });
     }
 
     public Room getCurrentRoom()
