@@ -76,7 +76,7 @@ public class PopupTests
         machine.PushState<DecidePopupState>(new DecidePopupParams(() => yes++, () => no++, "Sell the hat?"));
         var output = InProcessGame.Run("show;tap Yes;wait 0.1;show");
         Assert.Contains("DecideMessage: Sell the hat?", output);
-        Assert.Equal(1, Regex.Matches(output, @"\[Yes\]").Count);
+        Assert.Single(Regex.Matches(output, @"\[Yes\]"));
         Assert.Equal((1, 0), (yes, no));
         Assert.Same(below, machine.currentState);
     }
@@ -91,7 +91,7 @@ public class PopupTests
         UnityEngine.Object.FindObjectOfType<PopupMessageConnector>().Init("No connection", "Oops");
         var output = InProcessGame.Run("show;tap MessageClose;wait 0.1;show");
         Assert.Contains("MessageTitle: Oops", output);
-        Assert.Equal(1, Regex.Matches(output, "MessageText: No connection").Count);
+        Assert.Single(Regex.Matches(output, "MessageText: No connection"));
         Assert.Same(below, machine.currentState);
     }
 }

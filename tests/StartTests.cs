@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class StartTests
@@ -29,5 +31,17 @@ public class StartTests
         var off = Play.Run(Start + "tap Sound", dir);
         Assert.DoesNotContain("sound ", off);
         Assert.Contains("sound tranission", Play.Run(Start, dir));
+    }
+
+    [Fact]
+    public void MetersFallForTheTimeSinceTheyWereSet()
+    {
+        // Full meters set 200 s ago: food falls 0.069 a second, bath 0.138, fun 0.104.
+        var dir = Play.NewFolder();
+        long then = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 200;
+        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "playerData=string:<PlayerData><petName>Tom</petName><tutorialStep>End</tutorialStep>"
+            + $"<metersTime><long>{then}</long><long>{then}</long><long>{then}</long></metersTime></PlayerData>");
+        var output = Play.Run(Start + "show", dir);
+        Assert.Matches(@"Food: 8[56]%\nBath: 7[12]%\nFun: 79%", output.Replace("\r", ""));
     }
 }
