@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -14,9 +13,8 @@ public class BathroomTests
     [Fact]
     public void SoapThenWaterWashesThePet()
     {
-        var dir = Play.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "playerData=string:<PlayerData><petName>Tom</petName><tutorialStep>End</tutorialStep>"
-            + "<currentRoom>Bathroom</currentRoom><meters><float>100</float><float>40</float><float>100</float></meters></PlayerData>");
+        var dir = Play.Player("<petName>Tom</petName><tutorialStep>End</tutorialStep>"
+            + "<currentRoom>Bathroom</currentRoom><meters><float>100</float><float>40</float><float>100</float></meters>");
         var output = Play.Run("wait 1;tap Play;wait 2;tap Soap;show;press 181 99;" + Sweep(181, 99, 39, 10) + ";release;show;tap Water;press 200 110;"
             + Sweep(200, 110, 60, 6) + ";release;wait 1;show;tap Soap;show", dir).Split("[Water]");
         Assert.Equal(5, output.Length);

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -8,10 +7,7 @@ public class ClosetTests
     // A saved player wearing head item 0, at the given tutorial step.
     static string Player(string step)
     {
-        var dir = Play.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "playerData=string:<PlayerData><currentClothes head\\=\"0\" />"
-            + "<petName>Tom</petName><tutorialStep>" + step + "</tutorialStep></PlayerData>\n");
-        return dir;
+        return Play.Player("<currentClothes head\\=\"0\" /><petName>Tom</petName><tutorialStep>" + step + "</tutorialStep>");
     }
 
     [Fact]

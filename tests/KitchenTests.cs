@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 public class KitchenTests
@@ -6,10 +5,8 @@ public class KitchenTests
     /// <summary>A returning player (tutorial done) in the kitchen with the Food meter at 50.</summary>
     static string Player(string consumables)
     {
-        var dir = Play.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "playerData=string:<PlayerData><petName>Tom</petName><tutorialStep>End</tutorialStep>"
-            + consumables + "<meters><float>50</float><float>100</float><float>100</float></meters></PlayerData>");
-        return dir;
+        return Play.Player("<petName>Tom</petName><tutorialStep>End</tutorialStep>" + consumables
+            + "<meters><float>50</float><float>100</float><float>100</float></meters>");
     }
 
     [Fact]

@@ -34,6 +34,14 @@ static class Play
         return output + error.Result;
     }
 
+    /// <summary>A new folder holding a saved player made of the given PlayerData elements.</summary>
+    public static string Player(string data)
+    {
+        var dir = NewFolder();
+        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "playerData=string:<PlayerData>" + data + "</PlayerData>\n");
+        return dir;
+    }
+
     /// <summary>The saved player data (PlayerPrefs file) of a run's folder.</summary>
     public static string Saved(string dir)
     {

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,9 +6,7 @@ public class SocialTests
     [Fact]
     public void VisitShowsOtherPetsAndCloseBringsBackThePlayersOwnUnsaved()
     {
-        var dir = Play.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "playerData=string:<PlayerData><currentClothes head\\=\"0\" />"
-            + "<petName>Tom</petName><tutorialStep>End</tutorialStep><currentRoom>Bathroom</currentRoom></PlayerData>\n");
+        var dir = Play.Player("<currentClothes head\\=\"0\" /><petName>Tom</petName><tutorialStep>End</tutorialStep><currentRoom>Bathroom</currentRoom>");
         Play.Run("wait 1;tap Play;wait 2", dir);
         var saved = Regex.Match(Play.Saved(dir), "playerData=.*").Value;
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 public class StartTests
@@ -37,10 +36,8 @@ public class StartTests
     public void MetersFallForTheTimeSinceTheyWereSet()
     {
         // Full meters set 200 s ago: food falls 0.069 a second, bath 0.138, fun 0.104.
-        var dir = Play.NewFolder();
         long then = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 200;
-        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "playerData=string:<PlayerData><petName>Tom</petName><tutorialStep>End</tutorialStep>"
-            + $"<metersTime><long>{then}</long><long>{then}</long><long>{then}</long></metersTime></PlayerData>");
+        var dir = Play.Player($"<petName>Tom</petName><tutorialStep>End</tutorialStep><metersTime><long>{then}</long><long>{then}</long><long>{then}</long></metersTime>");
         var output = Play.Run(Start + "show", dir);
         Assert.Matches(@"Food: 8[56]%\nBath: 7[12]%\nFun: 79%", output.Replace("\r", ""));
     }

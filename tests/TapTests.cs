@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -10,10 +9,8 @@ public class TapTests
     // A returning player (tutorial and its reward done) in the room, the Fun meter at 50.
     static string Player(string room)
     {
-        var dir = Play.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "playerData=string:<PlayerData><meters><float>100</float><float>100</float><float>50</float></meters>"
-            + "<unlockedItems><int>2</int></unlockedItems><petName>Tom</petName><tutorialStep>End</tutorialStep><currentRoom>" + room + "</currentRoom></PlayerData>\n");
-        return dir;
+        return Play.Player("<meters><float>100</float><float>100</float><float>50</float></meters>"
+            + "<unlockedItems><int>2</int></unlockedItems><petName>Tom</petName><tutorialStep>End</tutorialStep><currentRoom>" + room + "</currentRoom>");
     }
 
     [Fact]
