@@ -21,7 +21,7 @@ public class PetLooksTests
 
     static void Wait(string seconds)
     {
-        Host.Run(new StringReader("wait " + seconds));
+        InProcessGame.Run("wait " + seconds);
     }
 
     static SkinnedMeshRenderer[] HeadRenderers(PetInfo pet)

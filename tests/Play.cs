@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using UnityEngine;
 
 /// <summary>
 /// Runs the example (the start command's program) in a folder of its own on the given commands,
@@ -46,5 +48,38 @@ static class Play
     public static string Saved(string dir)
     {
         return File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt"));
+    }
+}
+
+/// <summary>
+/// The example's start run in this process (once), so a caller can open a popup through the state
+/// machine; the save goes to a folder of its own.
+/// </summary>
+static class InProcessGame
+{
+    public static void Start()
+    {
+        if (UnityEngine.Object.FindObjectOfType<DecidePopupConnector>(true) == null)
+        {
+            Directory.SetCurrentDirectory(Play.NewFolder());
+            Console.SetIn(new StringReader("wait 1\ntap Play\nwait 2"));
+            Assembly.Load("Example").EntryPoint.Invoke(null, null);
+        }
+    }
+
+    /// <summary>Runs the commands (split at ';') and returns what was printed.</summary>
+    public static string Run(string commands)
+    {
+        return Printed(() => Host.Run(new StringReader(commands.Replace(";", "\n"))));
+    }
+
+    public static string Printed(Action action)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        action();
+        Console.SetOut(console);
+        return output.ToString();
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Common.Managers;
 using UnityEngine;
@@ -27,39 +26,6 @@ public class RateUsTests
 
         // Past the next reminder time (first one plus the interval), a rated game asks no more.
         Assert.DoesNotContain("RateTitle:", Play.Run("wait 700;tap Play;wait 2;show", dir));
-    }
-}
-
-/// <summary>
-/// The example's start run in this process (once), so a caller can open a popup through the state
-/// machine; the save goes to a folder of its own.
-/// </summary>
-static class InProcessGame
-{
-    public static void Start()
-    {
-        if (UnityEngine.Object.FindObjectOfType<DecidePopupConnector>(true) == null)
-        {
-            Directory.SetCurrentDirectory(Play.NewFolder());
-            Console.SetIn(new StringReader("wait 1\ntap Play\nwait 2"));
-            Assembly.Load("Example").EntryPoint.Invoke(null, null);
-        }
-    }
-
-    /// <summary>Runs the commands (split at ';') and returns what was printed.</summary>
-    public static string Run(string commands)
-    {
-        return Printed(() => Host.Run(new StringReader(commands.Replace(";", "\n"))));
-    }
-
-    public static string Printed(Action action)
-    {
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        action();
-        Console.SetOut(console);
-        return output.ToString();
     }
 }
 
