@@ -174,9 +174,10 @@ public class HelperTests
         InProcessGame.Start();
         var animator = MainMenu.currentPet.GetComponent<Animator>();
         animator.SetTrigger("None");
-        Wait("2.1");
+        var output = Wait("2.1");
         var state = animator.GetCurrentAnimatorStateInfo(0);
         Assert.True(state.IsName("BlinkTrg") || state.IsName("BobbleTrg"));
+        Assert.Matches("anim Pet (BlinkTrg|BobbleTrg)", output);
     }
 
     [Fact]

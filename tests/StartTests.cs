@@ -27,9 +27,12 @@ public class StartTests
     {
         var dir = Play.NewFolder();
         Play.Run(Start + "tap Accept;wait 1;tap Sound", dir);
-        var off = Play.Run(Start + "tap Sound", dir);
-        Assert.DoesNotContain("sound ", off);
-        Assert.Contains("sound tranission", Play.Run(Start, dir));
+        // Off: the music game's music is silent too.
+        const string music = "tap Playroom;wait 2;tap Music;wait 6";
+        Assert.DoesNotContain("sound ", Play.Run(Start + music, dir));
+        var on = Play.Run(Start + "tap Sound;" + music, dir);
+        Assert.Contains("sound tranission", on);
+        Assert.Contains("sound pet_party_new_v1", on);
     }
 
     [Fact]

@@ -254,13 +254,26 @@ namespace UnityEngine
 		public bool IsName(string name) => state == name;
 	}
 
-	/// <summary>Records parameters; the current state is named as the last trigger set.</summary>
+	/// <summary>Records parameters; the current state is named as the last trigger set. A trigger prints `anim OBJECT TRIGGER`.</summary>
 	public class Animator : Behaviour
 	{
 		string lastTrigger;
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		Dictionary<string, Action<GameObject>> clips = new Dictionary<string, Action<GameObject>>();
 
-		public void SetTrigger(string name) => lastTrigger = name;
+		public void SetTrigger(string name)
+		{
+			lastTrigger = name;
+			Console.Out.WriteLine("anim " + gameObject.name + " " + name);
+			if (clips.ContainsKey(name))
+			{
+				clips[name](gameObject);
+			}
+		}
+
+		/// <summary>Stand-in only: the last frame of the clip a trigger plays, as the controller set in the inspector would; applied to the object when the trigger is set.</summary>
+		public void AddClip(string trigger, Action<GameObject> lastFrame) => clips[trigger] = lastFrame;
+
 		public void SetBool(string name, bool value) => bools[name] = value;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = lastTrigger };
 	}
@@ -269,7 +282,7 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Play prints `sound CLIPNAME`.</summary>
+	/// <summary>Play prints `sound CLIPNAME`, unless the volume is 0.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -278,7 +291,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			if (clip != null)
+			if (clip != null && volume > 0)
 			{
 				Console.Out.WriteLine("sound " + clip.name);
 			}
