@@ -50,6 +50,12 @@ static class Gameplay
     {
         var transition = Add<TransitionScreen>("TransitionScreen", null);
         transition.coverScreenPrefab = Prefab("Cover", typeof(RectTransform), typeof(Image), typeof(Animator));
+        // Over the whole screen: clear until its cover clip has played, clear again after its uncover clip.
+        var cover = transition.coverScreenPrefab.GetComponent<Image>();
+        Stretch(cover);
+        cover.color = Color.clear;
+        cover.GetComponent<Animator>().AddClip("cover", screen => screen.GetComponent<Image>().color = Color.black);
+        cover.GetComponent<Animator>().AddClip("uncover", screen => screen.GetComponent<Image>().color = Color.clear);
 
         var inputEnabler = Ui<InputEnabler>("InputEnabler", canvas);
         inputEnabler.blendePrefab = Prefab("Blende", typeof(RectTransform), typeof(Image));

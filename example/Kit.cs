@@ -55,6 +55,21 @@ static class Kit
         return screen;
     }
 
+    /// <summary>A popup's connector: its first child, a background over the whole screen, takes the taps meant for what lies under it.</summary>
+    public static T Popup<T>(string name, Transform canvas) where T : Component
+    {
+        var popup = Screen<T>(name, canvas);
+        Stretch(Ui<Image>("Background", popup.transform));
+        return popup;
+    }
+
+    /// <summary>Stretches the image over its parent, as anchors at the corners would.</summary>
+    public static void Stretch(Image image)
+    {
+        image.rectTransform.offsetMin = Vector2.zero;
+        image.rectTransform.offsetMax = Vector2.zero;
+    }
+
     public static AudioClip Clip(string name)
     {
         return new AudioClip { name = name };

@@ -55,7 +55,8 @@ static class Rooms
         floor.center = new Vector3(0, -0.1f, 0);
 
         room.packagePlace = Make(type + "PackagePlace", room.transform, typeof(PackageSpawner));
-        room.packagePlace.transform.localPosition = new Vector3(1, 0.5f, -1);
+        // Beyond the circle the pet sweeps as the camera turns, so the box stays where it fell.
+        room.packagePlace.transform.localPosition = new Vector3(1, 0.5f, 0.5f);
         room.packagePlace.GetComponent<PackageSpawner>().packageToSpawn = gift;
 
         room.levelObjects = new List<ListOfRoomObjects>();

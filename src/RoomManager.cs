@@ -70,6 +70,8 @@ public class RoomManager : MonoBehaviour
         currentRoom.onRoomLeave();
         currentRoom = getRoom(room);
         currentRoom.prepareRoomForEnter();
+        // The Upgrade button shows again with the new room's menu, after the turn.
+        MainMenu.Instance.upgradeButton.gameObject.SetActive(false);
         turnToCurrentRoom(() =>
         {
             currentRoom.onRoomEnter();

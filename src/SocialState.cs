@@ -10,6 +10,8 @@ public class SocialState : TamagotchiUIState<SocialConnector>
     public override void StartState(StartParameter startParameter)
     {
         base.StartState(startParameter);
+        // The player's own room menu stays hidden while visiting; ending shows it again.
+        RoomManager.instance.getCurrentRoom().onRoomLeave();
         // SetUpSoundButton adds a listener, so the one of the last visit is cleared first.
         connector.soundButton.onClick.RemoveAllListeners();
         connector.SetUpSoundButton();

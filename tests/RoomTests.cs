@@ -39,8 +39,10 @@ public class RoomTests
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "tap Table: not found"));
         Assert.Matches(@"Kitchen</room>(\\n| )*<level>1</level>", Play.Saved(dir));
 
-        var top = Play.Run(Start + "tap Stove;tap Upgrade;wait 2;tap Stove;show", dir);
+        // Back into the kitchen at its top level, the Upgrade button asks for no ad during the camera's turn.
+        var top = Play.Run(Start + "tap Stove;tap Upgrade;wait 2;tap Stove;show;tap Bathroom;wait 1;tap Kitchen;wait 0.1;tap Upgrade", dir);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(top, "tap Stove: not found"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(top, "ad room_upgrade"));
         Assert.DoesNotContain("[Upgrade]", top);
         Assert.Matches(@"Kitchen</room>(\\n| )*<level>2</level>", Play.Saved(dir));
     }

@@ -11,7 +11,7 @@ public class SocialTests
         var saved = Regex.Match(Play.Saved(dir), "playerData=.*").Value;
 
         // Seed 1: John (likes 11) in a crown, then Puppy, whose bathroom is at level 2 (towels).
-        var output = Play.Run("wait 1;tap Play;wait 2;tap Social;wait 1;show;tap crown_head;tap Like;tap Like;show;tap NextPet;show;"
+        var output = Play.Run("wait 1;tap Play;wait 2;tap Social;tap Soap;wait 1;show;tap crown_head;tap Like;tap Like;show;tap NextPet;show;"
             + "tap VisitBathroom;wait 1;tap Towels;tap SocialClose;wait 2;show;tap Towels;tap crown_head", dir);
         var shows = output.Split("[PetName]");
         Assert.Contains("VisitedName: John\n[Like]\nLikes: 11\n", shows[1]);
@@ -20,7 +20,9 @@ public class SocialTests
         Assert.DoesNotContain("VisitedName", shows[4]);
         Assert.Contains("[Bathroom]\n", shows[4]);
         Assert.Matches("tap Towels: not found\ntap crown_head: not found\n$", output);
-        Assert.Equal(2, Regex.Matches(output, "not found").Count);
+        // The player's own room menu is hidden while visiting.
+        Assert.Contains("tap Soap: not found", output);
+        Assert.Equal(3, Regex.Matches(output, "not found").Count);
         Assert.Equal(saved, Regex.Match(Play.Saved(dir), "playerData=.*").Value);
     }
 }

@@ -14,8 +14,9 @@ public class StartTests
         Assert.Matches("NameInput: <.+>", output);
         Assert.Matches(@"Food: \d+%\nBath: \d+%\nFun: \d+%\n\[PetName\]\nName: Rex\n", output.Replace("\r", ""));
 
-        // The name button renames the pet, again and again, over the menu.
-        var again = Play.Run(Start + "show;tap PetName;type Max;tap Accept;tap PetName;type Leo;tap Accept;wait 1;show", dir);
+        // The name button renames the pet, again and again, over the menu, whose buttons the popup covers.
+        var again = Play.Run(Start + "show;tap PetName;tap Food0;type Max;tap Accept;tap PetName;type Leo;tap Accept;wait 1;show", dir);
+        Assert.Contains("tap Food0: blocked", again);
         Assert.Contains("Name: Rex", again);
         Assert.DoesNotContain("NameInput", again);
         Assert.Contains("Name: Leo", again);

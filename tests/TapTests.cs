@@ -19,7 +19,9 @@ public class TapTests
         var dir = Player("Playroom");
         // A show every 50 taps (2 s) catches each item popup, which stays 3 s.
         var teddy = string.Concat(Enumerable.Repeat(string.Concat(Enumerable.Repeat("tap Teddy;", 50)) + "show;", 20));
-        var output = Play.Run("wait 1;tap Play;wait 2;tap Pet;show;tap Ball;wait 1;tap Ball;" + teddy + "wait 3.1;show", dir);
+        // The transition's cover takes the second Play tap, so one pet is made and petting it counts.
+        var output = Play.Run("wait 1;tap Play;tap Play;wait 2;tap Pet;show;tap Ball;wait 1;tap Ball;" + teddy + "wait 3.1;show", dir);
+        Assert.Contains("tap Play: blocked", output);
         Assert.Contains("Fun: 56%", output);
         // The ball's push, drawn from where the ball is: it moved between the two taps.
         var rays = Regex.Matches(output, @"ray (\(.*?\))");
@@ -31,10 +33,10 @@ public class TapTests
     }
 
     [Fact]
-    public void GiftFallsAfterAMinuteAndOpensToAConsumable()
+    public void GiftFallsAfterAMinuteAndOpensToAConsumableAfterATrip()
     {
         var dir = Player("Kitchen");
-        var output = Play.Run("wait 1;tap Play;wait 2;tap GiftBox;wait 61;tap GiftBox;wait 0.5;show;wait 3;show", dir);
+        var output = Play.Run("wait 1;tap Play;wait 2;tap GiftBox;wait 61;tap Bathroom;wait 2;tap Kitchen;wait 2;tap GiftBox;wait 0.5;show;wait 3;show", dir);
         Assert.Contains("tap GiftBox: not found", output);
         var shows = output.Split("[Food0]");
         var name = Regex.Match(shows[1], "RewardText: You got one (.+)!").Groups[1].Value;

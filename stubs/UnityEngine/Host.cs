@@ -130,11 +130,20 @@ namespace UnityEngine
 			go.transform.children.ToList().ForEach(child => Show(child.gameObject));
 		}
 
-		/// <summary>A UI button gets a pointer-down and (if interactable) its click, unless a stretched raycast target drawn later covers it;
-		/// another object is touched at its point on the screen, down in one frame and up in the next.</summary>
+		/// <summary>A UI object is on the screen; another object when its point is in the camera's view.</summary>
+		static bool InSight(GameObject go)
+		{
+			var point = UnderCanvas(go.transform) || Camera.main == null ? Vector3.one : Camera.main.WorldToScreenPoint(go.transform.position);
+			return point.z > 0 && point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height;
+		}
+
+		/// <summary>Of the active objects with the name, the last one in sight (else the last one). A UI button gets a pointer-down and
+		/// (if interactable) its click, unless a stretched raycast target drawn later covers it; another object is touched at its point
+		/// on the screen, down in one frame and up in the next.</summary>
 		static void Tap(string name)
 		{
-			var target = Engine.SceneObjects(false).LastOrDefault(go => go.name == name);
+			var named = Engine.SceneObjects(false).Where(go => go.name == name).ToList();
+			var target = named.LastOrDefault(InSight) ?? named.LastOrDefault();
 			var selectable = target?.GetComponent<Selectable>();
 			var drawn = Drawn();
 			if (target == null)
