@@ -31,6 +31,7 @@ static class MusicScene
         for (int i = 0; i < 3; i++)
         {
             hud.lifes[i] = Ui<Image>("Life" + (i + 1), hud.transform).gameObject;
+            Label("Heart", hud.lifes[i].transform, "life " + (i + 1));
             generator.musicDots[i] = Prefab("Dot" + (i + 1), typeof(MeshRenderer));
             generator.poppingParticles[i] = Prefab("Pop" + (i + 1), typeof(ParticleSystem));
             Lane(game, i + 1, (i - 1) * 2);

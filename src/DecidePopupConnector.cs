@@ -21,6 +21,9 @@ public class DecidePopupConnector : UIConnector {
         messageText.text = param.message;
 
         // Each button runs its callback before popping the popup; a null callback only closes it.
+        // The screen is reused, so the last opening's listeners are cleared first.
+        yesButton.onClick.RemoveAllListeners();
+        noButton.onClick.RemoveAllListeners();
         yesButton.onClick.AddListener(() =>
         {
             if (onYes != null) onYes();

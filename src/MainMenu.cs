@@ -149,8 +149,11 @@ public class MainMenu : MonoBehaviour
     {
         KitchenMenu kitchenMenu = roomMenu as KitchenMenu;
         PlayroomMenu playroomMenu = roomMenu as PlayroomMenu;
+        ClosetMenu closetMenu = roomMenu as ClosetMenu;
         if (Tutorial.IsStepEqual(TutorialSteps.GoToClothes))
             OnTopShow.Instance.ShowTutorialHand(closetButton.gameObject);
+        else if (Tutorial.IsStepEqual(TutorialSteps.Dress) && closetMenu != null)
+            OnTopShow.Instance.ShowTutorialHand(closetMenu.getFirstElemenet());
         else if (Tutorial.IsStepEqual(TutorialSteps.Feeding))
             OnTopShow.Instance.ShowTutorialHand(kitchenMenu != null ? kitchenMenu.foodSpawnButtons[0].gameObject : kitchenButton.gameObject);
         else if (Tutorial.IsStepEqual(TutorialSteps.Minigame))

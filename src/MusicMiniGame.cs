@@ -473,6 +473,7 @@ public class MusicMiniGame : MonoBehaviour
         // Ends at the third miss, when the lives shown (3 - misses) drop to 0.
         if (missCount >= 3)
         {
+            (Manager.Get<StateMachineManager>().currentState as MusicMinigameState).ShowLifes(3 - missCount);
             FinishMusicgame();
         }
     }

@@ -16,9 +16,13 @@ public class MinigameTests
         Assert.Contains("sound main_success", output);
         var playing = output.Substring(0, output.IndexOf("sound main_success"));
         Assert.Contains("HitCounter: Points: 1", playing);
+        Assert.Contains("Heart: life 1", playing);
         Assert.DoesNotContain("[OK]", playing);
         Assert.Equal(3, Regex.Matches(output, "sound fail").Count);
-        Assert.Contains("[OK]", output);
+        // The end shows no life left.
+        var ended = output.Substring(output.IndexOf("sound main_success"));
+        Assert.Contains("[OK]", ended);
+        Assert.DoesNotContain("Heart", ended);
     }
 
     [Fact]

@@ -45,6 +45,13 @@ public class PopupTests
         Assert.Single(Regex.Matches(output, @"\[Yes\]"));
         Assert.Equal((1, 0), (yes, no));
         Assert.Same(below, machine.currentState);
+
+        // Opened again, the same screen runs only this opening's callback and closes onto the live menu.
+        machine.PushState<DecidePopupState>(new DecidePopupParams(() => yes++, () => no++, "Sell the shoes?"));
+        var again = InProcessGame.Run("tap No;wait 0.1;show");
+        Assert.Equal((1, 1), (yes, no));
+        Assert.Same(below, machine.currentState);
+        Assert.Contains("[Kitchen]", again);
     }
 
     [Fact]

@@ -13,9 +13,9 @@ public class TutorialTests
             + "tap Playroom;wait 1;show;tap Music;wait 14;tap OK;wait 2;show;wait 3;show", dir);
         Assert.Equal(new[] { "GoToClothes", "Dress", "Feeding", "Minigame", "Playing", "End" },
             Regex.Matches(output, "Tutorial step set: (\\w+)").Select(m => m.Groups[1].Value));
-        // The hand at: nothing (naming), Closet, nothing (dressing), Kitchen, Food0, Playroom, Music, nothing after.
+        // The hand at: nothing (naming), Closet, the first clothes item (dressing), Kitchen, Food0, Playroom, Music, nothing after.
         var shows = output.Split("[Social]");
-        Assert.Equal(new[] { false, true, false, true, true, true, true, false, false },
+        Assert.Equal(new[] { false, true, true, true, true, true, true, false, false },
             shows.Skip(1).Select(show => show.Contains("Hand: tap here")));
         Assert.Contains("RewardText: You got a new clothes item!", shows[8]);
         Assert.DoesNotContain("RewardText", shows[9]);
