@@ -27,9 +27,13 @@ public class AnimateClothes : MonoBehaviour
     {
         if (animate)
         {
-            // The component removes itself when done; onFinish must not be null.
+            // The component sets endValue and removes itself when done; onFinish must not be null.
             if (currentTime >= timeSpan)
             {
+                for (int i = 0; i < toAnimate.Length; i++)
+                {
+                    toAnimate[i].SetFloat(paramName, endValue);
+                }
                 animate = false;
                 Destroy(this);
                 onFinish();
@@ -38,7 +42,7 @@ public class AnimateClothes : MonoBehaviour
             for (int i = 0; i < toAnimate.Length; i++)
             {
                 // Example: timeSpan 2, currentTime 0.5 gives a quarter of the way from start to
-                // end. The last frame before finishing may be slightly short of endValue.
+                // end.
                 toAnimate[i].SetFloat(paramName, Mathf.Lerp(startValue, endValue, currentTime / timeSpan));
             }
             currentTime += Time.deltaTime;

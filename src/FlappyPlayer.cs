@@ -13,6 +13,9 @@ public class FlappyPlayer : MonoBehaviour {
 	private bool haveCollided = false;
 	private bool gameStarted = false;
 	private bool gameEnded = false;
+	// A press or release seen in a frame, kept until a fixed step reads it once.
+	private bool pressed = false;
+	private bool released = false;
 	public float currentYVelocity;
 	private float timeRunning = 0;
 	public float velocityYIncrease = 0.03f;
@@ -81,7 +84,7 @@ public class FlappyPlayer : MonoBehaviour {
 
 	private void gameButtonsHandle()
 	{
-		if (Input.GetMouseButtonDown(0))
+		if (pressed)
 		{
 			if (shouldJump) {
 				jump();
@@ -99,7 +102,7 @@ public class FlappyPlayer : MonoBehaviour {
 			floatHarder();
 		}
 		
-		if (Input.GetMouseButtonUp(0))
+		if (released)
 		{
 			currentYVelocity = 0;
 		}
@@ -118,10 +121,12 @@ public class FlappyPlayer : MonoBehaviour {
 		if (!haveCollided && gameStarted) {
 			gameButtonsHandle();
 		} 
-		else if (!gameEnded && Input.GetMouseButtonDown(0))
+		else if (!gameEnded && pressed)
 		{
 			StartPlayer();
 		}
+		pressed = false;
+		released = false;
 		
 		// Going more than 10 units above or below the origin ends the run in the same way as a
 		// crash.
@@ -129,6 +134,11 @@ public class FlappyPlayer : MonoBehaviour {
 		{
 			FinishGame();
 		}
+	}
+
+	void Update () {
+		pressed |= Input.GetMouseButtonDown(0);
+		released |= Input.GetMouseButtonUp(0);
 	}
 
 	void UpdateTime()

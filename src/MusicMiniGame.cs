@@ -303,9 +303,8 @@ public class MusicMiniGame : MonoBehaviour
             if (ms != null)
             {
                 ms.ShowLifes(3 - missCount);
-                // Shown as a floored percentage; before the first tap hits + missClicks is 0, so
-                // the float division gives NaN.
-                int value = (int)Mathf.Floor(((float)hits / ((float)(missClicks + hits))) * 100);
+                // Shown as a floored percentage; before the first tap it is 0.
+                int value = (int)Mathf.Floor(((float)hits / ((float)Mathf.Max(1, missClicks + hits))) * 100);
                 ms.ShowHitsNumber(hits, value);
             }
         }
@@ -402,6 +401,8 @@ public class MusicMiniGame : MonoBehaviour
 
     void FinishMusicgame()
     {
+        // The end scheduled after the last pattern is dropped when misses end the game first.
+        CancelInvoke();
         musicGameStarted = false;
         Manager.Get<StateMachineManager>().PushState<CompleteGameState>(new InitCompleteGameParams(Mathf.CeilToInt(timeRunning)));
     }
@@ -470,8 +471,9 @@ public class MusicMiniGame : MonoBehaviour
 
         missCount++;
         Manager.Get<SoundsManager>().PlaySound(AudioClipsList.instance.GetSound("fail"));
-        // Ends at the third miss, when the lives shown (3 - misses) drop to 0.
-        if (missCount >= 3)
+        // Ends at the third miss, when the lives shown (3 - misses) drop to 0; later misses in the
+        // same step find the game ended.
+        if (missCount >= 3 && musicGameStarted)
         {
             (Manager.Get<StateMachineManager>().currentState as MusicMinigameState).ShowLifes(3 - missCount);
             FinishMusicgame();

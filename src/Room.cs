@@ -19,6 +19,9 @@ public class Room : MonoBehaviour {
         // setLevel saves by default, so the level just read is written back to player data.
         setLevel(DataManager.Instance.getCurrentRoomLevel(roomType));
         spawnUIAndAttachToCanvas();
+        // A room without a UI prefab has no menu to prepare.
+        if(uiElement == null)
+            return;
         var roomMenu = uiElement.GetComponent<RoomMenu>();
         if(roomMenu != null) 
             roomMenu.OnPreEnter();
@@ -26,7 +29,8 @@ public class Room : MonoBehaviour {
 
     // Actualy open the room
     public void onRoomEnter() {
-        uiElement.SetActive(true);
+        if(uiElement != null)
+            uiElement.SetActive(true);
         DataManager.Instance.playerData.currentRoom = roomType;
         DataManager.Instance.playerData.OnImportantDataChanged();
         packagePlace.GetComponent<PackageSpawner>().CheckPackage();
@@ -43,7 +47,8 @@ public class Room : MonoBehaviour {
     }
 
     public void ReinitializeUI() {
-        uiElement.GetComponent<RoomMenu>().Initialize();
+        if(uiElement != null)
+            uiElement.GetComponent<RoomMenu>().Initialize();
     }
 
 
@@ -172,7 +177,7 @@ public class Room : MonoBehaviour {
         }
 
         // Drives _Dissolve from 0 to 1 over glowTime, then puts the original shared materials
-        // back.
+        // back and destroys the copies.
         var tween = new FloatTween(RoomManager.instance.glowTime, 0, 1, 
             value => {
                 foreach(var mat in newMaterials)
@@ -182,6 +187,9 @@ public class Room : MonoBehaviour {
                 foreach(var obj in gameObjectToOldMaterials)
                     obj.Key.GetComponent<Renderer>().sharedMaterial = 
                         obj.Value;
+                // The animated copies are unused once the originals are back.
+                foreach(var mat in newMaterials)
+                    Destroy(mat.Value);
             },
             RoomManager.instance.objectGlowAnimation);
         Tweener.instance.AddTween(tween);

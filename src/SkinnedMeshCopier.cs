@@ -14,6 +14,8 @@ public class SkinnedMeshCopier : MonoBehaviour
     private Dictionary<string, Matrix4x4> boneMatrices;
     private Transform[] children;
     private Dictionary<string, Transform> boneMap;
+    // The mesh the last Refresh built; this component owns it.
+    private Mesh combinedMesh;
 
     /// <summary>
     /// Looks up a bone among children by name and caches hits in boneMap. Returns null when no
@@ -94,7 +96,11 @@ public class SkinnedMeshCopier : MonoBehaviour
         }
 
         //Initialize new mesh objects to overridesomeparts of our body
+        // The mesh it replaces is freed.
+        if (combinedMesh != null)
+            DestroyNowOrLater(combinedMesh);
         Mesh mesh = new Mesh();
+        combinedMesh = mesh;
 
         // With no clothes or no rootBone, an empty mesh with no bones is still assigned below, so
         // the renderer shows nothing.
@@ -125,17 +131,18 @@ public class SkinnedMeshCopier : MonoBehaviour
             //For every game-object that has the bone, we save the matrix that defines how to move that bone from the reference frame of our bone object to local coordinates of that bone.
             for (int i = 0; i < boneTransforms.Count; ++i)
             {
-                // A bone gets a bindpose only if it had a matrix saved. Bindposes line up with
-                // boneTransforms only when boneMatrices was saved from this same hierarchy, as
-                // SetRootBone does.
-                if (this.boneMatrices.ContainsKey(boneTransforms[i].name))
+                // Every bone gets a bindpose, so bindposes line up with boneTransforms. A bone
+                // added since the matrices were saved (such as a static item under Head) is saved
+                // as it stands now.
+                if (!this.boneMatrices.ContainsKey(boneTransforms[i].name))
                 {
-                    // Combines the saved bone-from-parent matrix with parent world-to-local and
-                    // this object's local-to-world. The result takes this object's local space
-                    // into the bone's local space as it was when saved.
-                    Matrix4x4 inv = this.boneMatrices[boneTransforms[i].name] * rootBone.transform.parent.worldToLocalMatrix * this.gameObject.transform.localToWorldMatrix;
-                    bindposes.Add(inv);
+                    this.boneMatrices[boneTransforms[i].name] = boneTransforms[i].worldToLocalMatrix * rootBone.transform.parent.localToWorldMatrix;
                 }
+                // Combines the saved bone-from-parent matrix with parent world-to-local and
+                // this object's local-to-world. The result takes this object's local space
+                // into the bone's local space as it was when saved.
+                Matrix4x4 inv = this.boneMatrices[boneTransforms[i].name] * rootBone.transform.parent.worldToLocalMatrix * this.gameObject.transform.localToWorldMatrix;
+                bindposes.Add(inv);
             }
 
             //Combine any body parts on each skinned mesh renderer + the corresponding offset into our one skinned mesh object
@@ -231,14 +238,26 @@ public class SkinnedMeshCopier : MonoBehaviour
 
         if (headTransform != null)
         {
-            foreach (Transform child in headTransform)
+            // From the last child, since in edit mode each one goes at once.
+            for (int i = headTransform.childCount - 1; i >= 0; i--)
             {
-                // Destroy is deferred until the end of the frame.
-                Destroy(child.gameObject);
+                DestroyNowOrLater(headTransform.GetChild(i).gameObject);
             }
         }
 
         return headTransform;
+    }
+
+    /// <summary>
+    /// Destroy is deferred until the end of the frame, and refused in edit mode, where only
+    /// DestroyImmediate works.
+    /// </summary>
+    void DestroyNowOrLater(Object obj)
+    {
+        if (Application.isPlaying)
+            Destroy(obj);
+        else
+            DestroyImmediate(obj);
     }
 
     //if you want to see changes in the editor, you have to do that:
@@ -249,7 +268,7 @@ public class SkinnedMeshCopier : MonoBehaviour
         // call.
         if (Application.isEditor && !Application.isPlaying)
         {
-            if (this.boneMatrices == null)
+            if (this.boneMatrices == null && this.rootBone != null)
             {
                 SaveBoneMatrices();
             }

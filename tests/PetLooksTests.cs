@@ -46,9 +46,16 @@ public class PetLooksTests
         Assert.Same(pet.transform, bone.root);
         Assert.Equal(head.bones.Length, head.sharedMesh.bindposes.Length);
 
+        var firstMesh = head.sharedMesh;
         pet.SetPartOfClothes(ClothesCategories.Head, 3);
         Assert.Equal(0, head.sharedMesh.vertexCount);
         Assert.NotNull(pet.GetComponentsInChildren<Transform>().Single(t => t.name == "Head").FindChild("crown_head"));
+        // The replaced mesh is freed; the crown, new on the bones, still gets a bindpose.
+        pet.SetPartOfClothes(ClothesCategories.Body, 1);
+        Wait("0.02");
+        Assert.True(firstMesh == null);
+        var body = pet.clothes.GetComponentsInChildren<SkinnedMeshRenderer>().Single(r => r.name == "Clothes_body");
+        Assert.Equal(body.bones.Length, body.sharedMesh.bindposes.Length);
     }
 
     [Fact]

@@ -41,6 +41,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>At once, as edit mode needs.</summary>
+		public static void DestroyImmediate(Object obj)
+		{
+			if (Alive(obj))
+			{
+				Engine.DestroyNow(obj);
+			}
+		}
+
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original);
 		public static T FindObjectOfType<T>() where T : Object => FindObjectOfType<T>(false);
 
@@ -223,6 +232,9 @@ namespace UnityEngine
 		{
 			Engine.invokes.Add(new Engine.Call { owner = this, method = methodName, due = Time.time + time });
 		}
+
+		/// <summary>Drops every call this behaviour has waiting.</summary>
+		public void CancelInvoke() => Engine.invokes.RemoveAll(call => call.owner == this);
 	}
 
 	public class Transform : Component, IEnumerable
