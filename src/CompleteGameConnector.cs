@@ -19,6 +19,6 @@ public class CompleteGameConnector : UIConnector {
 		// Label and bar both cap at 100: a value of 130 shows "100%" and a full bar, while 45
 		// shows "45%" and 0.45.
 		progressBar.GetComponentInChildren<Text>().text = Mathf.Min(100, progressBarValue) + "%";
-		progressBar.setValue(Mathf.Min(1f, (float)progressBarValue / 100f));
+		progressBar.setValue(Mathf.Min(1f, progressBarValue / 100f));
 	}
 }

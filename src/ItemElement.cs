@@ -34,7 +34,7 @@ public class ItemElement : MonoBehaviour {
                 }
             }
             else if (!Tutorial.haveTutorialNotEnded) {
-                (Manager.Get<StateMachineManager>().currentState as MainMenuState).TryToShowAd("clothes".ToLower());
+                (Manager.Get<StateMachineManager>().currentState as MainMenuState).TryToShowAd("clothes");
 
                 DataManager.Instance.playerData.incWatchedAdsClothes(category);
                 // A negative value means nothing is worn in this category.

@@ -105,7 +105,7 @@ public class MusicMiniGame : MonoBehaviour
 
     GameObject CreateText(GameObject toInstatinate)
     {
-        GameObject o = Instantiate(toInstatinate) as GameObject;
+        GameObject o = Instantiate(toInstatinate);
         o.transform.parent = gameObject.transform;
         o.transform.localScale = Vector3.one;
         return o;
@@ -137,7 +137,7 @@ public class MusicMiniGame : MonoBehaviour
 
     void InitCountdowner()
     {
-        countdownTextInstance = Instantiate(countdownTextPrefab) as GameObject;
+        countdownTextInstance = Instantiate(countdownTextPrefab);
         Canvas c = FindObjectOfType<Canvas>();
         countdownTextInstance.transform.SetParent(c.transform);
         countdownTextInstance.GetComponent<RectTransform>().offsetMax = Vector2.zero;
@@ -304,7 +304,7 @@ public class MusicMiniGame : MonoBehaviour
             {
                 ms.ShowLifes(3 - missCount);
                 // Shown as a floored percentage; before the first tap it is 0.
-                int value = (int)Mathf.Floor(((float)hits / ((float)Mathf.Max(1, missClicks + hits))) * 100);
+                int value = (int)Mathf.Floor((float)hits / Mathf.Max(1, missClicks + hits) * 100);
                 ms.ShowHitsNumber(hits, value);
             }
         }

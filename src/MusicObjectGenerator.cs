@@ -61,18 +61,18 @@ public class MusicObjectGenerator : MonoBehaviour
     /// </summary>
     public void Push(int laneIndex, GameObject toPush)
     {
-        dotsObjectPools[laneIndex].Push((GameObject)toPush);
+        dotsObjectPools[laneIndex].Push(toPush);
     }
 
     GameObject createParticles(int laneIndex)
     {
-        return Instantiate(poppingParticles[laneIndex]) as GameObject;
+        return Instantiate(poppingParticles[laneIndex]);
     }
 
 
     GameObject createObject(int laneIndex)
     {
-        return Instantiate(musicDots[laneIndex]) as GameObject;
+        return Instantiate(musicDots[laneIndex]);
     }
 
 

@@ -66,7 +66,7 @@ public class Room : MonoBehaviour {
         // it.
         if(uiElement == null) {
             // Spawn a UI element for a room.
-            uiElement = Instantiate(uiPrefab) as GameObject;
+            uiElement = Instantiate(uiPrefab);
             uiElement.transform.SetParent(getCanvasTransform(), false);
             // First sibling draws behind the canvas's other children.
             uiElement.transform.SetAsFirstSibling();

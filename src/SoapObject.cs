@@ -121,7 +121,7 @@ public class SoapObject : MouseFollower {
             {
                 for (int y = -range; y <= range; y += change)
                 {
-                    changeColorsOfTriangle(findHitTriangle(new Vector3((float)x,(float)y)));
+                    changeColorsOfTriangle(findHitTriangle(new Vector3(x, y)));
                 }
             }
         }
@@ -152,7 +152,7 @@ public class SoapObject : MouseFollower {
     public float returnWaterCompletionRate()
     {
         // Example: 135 counted vertices out of 270 gives 0.5.
-        return ((float)getSumOfChangedVerts() / (float)maxVerts);
+        return (float)getSumOfChangedVerts() / maxVerts;
     }
 
     private int getSumOfChangedVerts()
