@@ -69,11 +69,11 @@ public class ClothesModel
 
     public static ClothesModel generateRandomClothes()
     {
-        // Random index into each list is used as a dictionary key, so the item keys must be 0 to
-        // Count - 1.
-        List<int> hats = new List<int>(SharedItemsCollection.Instance.headsItems.Keys); List<int>
-        dress = new List<int>(SharedItemsCollection.Instance.bodyItems.Keys); List<int>
-        pants = new List<int>(SharedItemsCollection.Instance.legsItems.Keys); return new ClothesModel(SharedItemsCollection.Instance.headsItems[UnityEngine.Random.Range(0, hats.Count)].uniqueID, SharedItemsCollection.Instance.bodyItems[UnityEngine.Random.Range(0, dress.Count)].uniqueID, SharedItemsCollection.Instance.legsItems[UnityEngine.Random.Range(0, pants.Count)].uniqueID, 0, 0, 0);
+        // A random index below each dictionary's count is used as its key, so the item keys must be
+        // 0 to Count - 1.
+        return new ClothesModel(SharedItemsCollection.Instance.headsItems[UnityEngine.Random.Range(0, SharedItemsCollection.Instance.headsItems.Count)].uniqueID,
+            SharedItemsCollection.Instance.bodyItems[UnityEngine.Random.Range(0, SharedItemsCollection.Instance.bodyItems.Count)].uniqueID,
+            SharedItemsCollection.Instance.legsItems[UnityEngine.Random.Range(0, SharedItemsCollection.Instance.legsItems.Count)].uniqueID, 0, 0, 0);
     }
 
     /// <summary>

@@ -143,7 +143,7 @@ public class FlappyPlayer : MonoBehaviour {
 
 	void UpdateTime()
 	{
-		timeRunning += Time.deltaTime;;
+		timeRunning += Time.deltaTime;
 	}
 
 	void jump()

@@ -209,10 +209,8 @@ public class MusicMiniGame : MonoBehaviour
     {
         float maxProgressValue = float.MinValue;
         MoveOnLane toHit = null;
-        MoveOnLane lane;
-        foreach (var item in movingTransforms)
+        foreach (var lane in movingTransforms)
         {
-            lane = item;
             if (lane.laneIndex == laneIndex)
             {
                 if (lane.currentProgress > maxProgressValue)
@@ -325,10 +323,8 @@ public class MusicMiniGame : MonoBehaviour
             speedMul = arcusMultiplicator * Mathf.Atan(timeRunning * arcTanMul) + startArc;
             CreateItemsFromPattern(Time.fixedDeltaTime * speedMul);
             List<MoveOnLane> toRemove = new List<MoveOnLane>();
-            MoveOnLane lane;
-            foreach (var item in movingTransforms)
+            foreach (var lane in movingTransforms)
             {
-                lane = item;
                 if (!lane.ended)
                 {
                     // Bubbles reaching the end of the lane are collected and removed after the
@@ -411,11 +407,9 @@ public class MusicMiniGame : MonoBehaviour
 
     public void RemoveItems(List<MoveOnLane> toRemove)
     {
-        MoveOnLane l;
-        foreach (var item in toRemove)
+        foreach (var mover in toRemove)
         {
-            l = item;
-            RemoveTransform(l);
+            RemoveTransform(mover);
             // A bubble that reaches the end counts as a miss.
             DegreadeCombo();
         }
@@ -540,7 +534,6 @@ public class MusicMiniGame : MonoBehaviour
             bool toRemove = false;
             if (currentTime < duration)
             {
-                toRemove = false;
                 float progress = currentTime / duration;
                 movingObject.transform.position = lane.GetPointAt(progress);
             }

@@ -36,7 +36,7 @@ public class PetInfo : MonoBehaviour
   public bool isPetAtPlayingAnimation()
   {
     AnimatorStateInfo stateInfo = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-    return stateInfo.IsName("Glasku") || GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Playing");
+    return stateInfo.IsName("Glasku") || stateInfo.IsName("Playing");
   }
 
   public void MakePetWave ()
@@ -211,8 +211,7 @@ public class PetInfo : MonoBehaviour
   {
       // Example: petName "cat" and Head load "Models/cat_clothes/Materials/cat_head_dirt" from
       // Resources. The result is null if no asset is there.
-      Material clothesMat = Resources.Load<Material>(string.Format("Models/{0}_clothes/Materials/{1}_{2}{3}", petName, petName, upgrade.ToString().ToLower(), "_dirt"));
-      return clothesMat;
+      return Resources.Load<Material>(string.Format("Models/{0}_clothes/Materials/{1}_{2}{3}", petName, petName, upgrade.ToString().ToLower(), "_dirt"));
   }
 
   #endregion
@@ -396,11 +395,9 @@ public class PetInfo : MonoBehaviour
   /// </summary>
   public void SetShirt(string materialName)
   {
-    List<GameObject> objs = new List<GameObject>();
     SharedItemsCollection.SharedItem item = SharedItemsCollection.Instance.getItemByUniqueID(45);
     GetComponent<PetMaterialsContainer>().SetShirt(item.isShirt);
-    objs.AddRange(new[] { item.getGameObject() });
-    clothes.GetComponent<PetSkinnedMeshContainer>().SetBodyClothes(objs.ToArray());
+    clothes.GetComponent<PetSkinnedMeshContainer>().SetBodyClothes(new[] { item.getGameObject() });
   }
 
   /// <summary>

@@ -24,13 +24,10 @@ public class ResourcesLoader
 
     public T LoadAsset<T> (string assetPath) where T : Object
     {
-        T result = null;
-
         Debug.LogError (assetPath);
         // Returns null when no asset of type T exists at this path, which is relative to a
         // Resources folder and has no extension.
-        result = Resources.Load<T>(assetPath);
-        return result;
+        return Resources.Load<T>(assetPath);
     }
 
 

@@ -114,9 +114,7 @@ public class Room : MonoBehaviour {
         objects.ForEach(obj => { obj.SetActive(false);});
 
         foreach(GameObject obj in objects) {
-            List<GameObject> lst = new List<GameObject>();
-            lst.Add(obj);
-            animateElements(lst);
+            animateElements(new List<GameObject> { obj });
             yield return new WaitForSeconds(RoomManager.instance.timeBetweeenObjectsGlowAnim);
         }
     }
@@ -160,7 +158,6 @@ public class Room : MonoBehaviour {
         {
             // Catch material Sharad input
             Shader animationShader = Shader.Find(RoomManager.instance.shaderToAnimate);
-            var matToremove = new List<int>();
 
             foreach(var mat in materials)
                 if(RoomManager.instance.animatableShadersNames.Contains(
