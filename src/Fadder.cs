@@ -40,7 +40,7 @@ public class Fadder : MonoBehaviour
 				Tweener.instance.AddTween (fadeTween);
 		}
 	
-		public void Fade (Action onFinish, bool enable, bool clearAllMenu, float speed = 0.5f)
+		public void Fade (Action onFinish, bool enable, bool clearAllMenu, float fadeTime = 0.5f)
 		{
 		
 				// The image is enabled before the Tweener check. With no Tweener, the image stays
@@ -61,7 +61,7 @@ public class Fadder : MonoBehaviour
 		
 				Color end = !enable ? this.fadeColor : Color.clear;
 
-				GenericTween<Color> fadeTween = new GenericTween<Color> (speed, start, end, delegate(Color color) {
+				GenericTween<Color> fadeTween = new GenericTween<Color> (fadeTime, start, end, delegate(Color color) {
 			
 						if (this.fadeImage != null)
 								this.fadeImage.color = color;

@@ -9,10 +9,10 @@ public class FloatTween : Tween
 	
 	AnimationCurve animationValues;
 	
-	public FloatTween (float animationSpeed, float start, float end, System.Action<float> setter, 
+	public FloatTween (float tweenTime, float start, float end, System.Action<float> setter, 
         System.Action onFinish, AnimationCurve animationValues)
 	{
-       this.tweenTime = animationSpeed;
+       this.tweenTime = tweenTime;
        this.setter = setter;
 
        this.start = start;

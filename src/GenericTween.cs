@@ -12,12 +12,12 @@ public class GenericTween<T> : Tween
 	AnimationCurve animationValues;
 	
 	/// <summary>
-	/// animationSpeed is the duration. The lerper receives curve-eased progress, not raw time.
+	/// The lerper receives curve-eased progress, not raw time.
 	/// </summary>
-	public GenericTween (float animationSpeed, T start, T end, System.Action<T> setter, 
+	public GenericTween (float tweenTime, T start, T end, System.Action<T> setter, 
         System.Func<T,T,float,T> lerper, System.Action onFinish, AnimationCurve animationValues)
 	{
-       this.tweenTime = animationSpeed;
+       this.tweenTime = tweenTime;
        this.setter = setter;
 
        this.start = start;

@@ -42,10 +42,10 @@ public class MainMenuState : TamagotchiUIState<MainMenuConnector> {
 
     public void AddInvokers() {
         float chestTime = Manager.Get<ModelManager>().settingsModel.GetChestSpawnTime();
-        float chestPorcentage = Manager.Get<ModelManager>().settingsModel.GetChestSpawnProbability();
+        float chestProbability = Manager.Get<ModelManager>().settingsModel.GetChestSpawnProbability();
 
         GlobalInvoker.Instance.addToInvoke(new FirstPackageSpawnerInvoke(Manager.Get<ModelManager>().settingsModel.GetIChestSpawnFirstChest()));
-        GlobalInvoker.Instance.addToInvoke(new PackageSpawnerInvoke(chestTime, chestPorcentage));
+        GlobalInvoker.Instance.addToInvoke(new PackageSpawnerInvoke(chestTime, chestProbability));
         GlobalInvoker.Instance.addToInvoke(new IdleInvoke(2));
     }
 

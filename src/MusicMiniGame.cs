@@ -16,10 +16,10 @@ public class MusicMiniGame : MonoBehaviour
         public float smaller;
         public float bigger;
 
-        public FloatPair(float r, float l)
+        public FloatPair(float smaller, float bigger)
         {
-            smaller = r;
-            bigger = l;
+            this.smaller = smaller;
+            this.bigger = bigger;
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ public class MusicMiniGame : MonoBehaviour
     public float arcTanMul = 0.2f;
     public float arcusMultiplicator = 1.0f;
 
-    private float movingBubbleSpeed
+    private float bubbleTravelTime
     {
         get
         {
@@ -191,7 +191,7 @@ public class MusicMiniGame : MonoBehaviour
         {
             lanesModels[laneIndex].GetComponent<Animator>().SetTrigger("spawn");
             GameObject o = musicObjectGenerator.GetObjectForLane(laneIndex, lanes[laneIndex]);
-            movingTransforms.Add(new MoveOnLane(laneIndex, lanes[laneIndex].GetComponent<BezierCurve>(), o, movingBubbleSpeed));
+            movingTransforms.Add(new MoveOnLane(laneIndex, lanes[laneIndex].GetComponent<BezierCurve>(), o, bubbleTravelTime));
         }
     }
 
@@ -378,8 +378,8 @@ public class MusicMiniGame : MonoBehaviour
                 finishInvoked = true;
                 // Waits one bubble travel time so bubbles already on screen can finish, with the
                 // end text shown a second before the exit.
-                Invoke("FinishMusicgame", movingBubbleSpeed + 1.0f);
-                Invoke("ShowCompleted", movingBubbleSpeed);
+                Invoke("FinishMusicgame", bubbleTravelTime + 1.0f);
+                Invoke("ShowCompleted", bubbleTravelTime);
             }
             return;
         }
@@ -509,10 +509,10 @@ public class MusicMiniGame : MonoBehaviour
         public GameObject movingObject;
         BezierCurve lane;
 
-        public MoveOnLane(int laneIndex, BezierCurve lane, GameObject movingObject, float speed)
+        public MoveOnLane(int laneIndex, BezierCurve lane, GameObject movingObject, float duration)
         {
             currentTime = 0;
-            duration = speed;
+            this.duration = duration;
             this.movingObject = movingObject;
             this.lane = lane;
             this.laneIndex = laneIndex;

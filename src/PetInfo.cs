@@ -207,11 +207,11 @@ public class PetInfo : MonoBehaviour
     #endregion
 
   #region gameobjectCalculations
-  private Material LoadClothesMaterial(ClothesCategories upgrade)
+  private Material LoadClothesMaterial(ClothesCategories part)
   {
       // Example: petName "cat" and Head load "Models/cat_clothes/Materials/cat_head_dirt" from
       // Resources. The result is null if no asset is there.
-      return Resources.Load<Material>(string.Format("Models/{0}_clothes/Materials/{1}_{2}{3}", petName, petName, upgrade.ToString().ToLower(), "_dirt"));
+      return Resources.Load<Material>(string.Format("Models/{0}_clothes/Materials/{1}_{2}{3}", petName, petName, part.ToString().ToLower(), "_dirt"));
   }
 
   #endregion
@@ -357,34 +357,34 @@ public class PetInfo : MonoBehaviour
   /// The value is a catalog index. -1 clears the slot and always records -1, whatever saveToData
   /// says.
   /// </summary>
-  public void SetPartOfClothes(ClothesCategories upgrade, int value, bool saveToData = true)
+  public void SetPartOfClothes(ClothesCategories part, int value, bool saveToData = true)
   {
     if (value == -1)
     {
-      ClearClothes(upgrade, true);
+      ClearClothes(part, true);
       return;
     }
 
     SharedItemsCollection.SharedItem item = SharedItemsCollection.Instance.getItemByUniqueID(value);
 
-    GameObject anObject = item.getGameObject(-1);
+    GameObject itemPrefab = item.getGameObject(-1);
 
-    clothes.GetComponent<PetSkinnedMeshContainer>().SetClothes(upgrade, anObject);
+    clothes.GetComponent<PetSkinnedMeshContainer>().SetClothes(part, itemPrefab);
 
     // The part's material is replaced only when saving. Items the player cannot use get a copy of
     // the shared black material.
     if (saveToData)
     {
-      DataManager.Instance.playerData.ClothesValue(upgrade, value);
+      DataManager.Instance.playerData.ClothesValue(part, value);
       if (DataManager.Instance.canUseItem(value))
       {
         // A new Material is made so that shader changes on the pet do not touch the catalog's
         // shared material.
-        clothes.GetComponent<PetSkinnedMeshContainer>().GetPartRenderer(upgrade).material = new Material(SharedItemsCollection.Instance.itemMaterials[value]);
+        clothes.GetComponent<PetSkinnedMeshContainer>().GetPartRenderer(part).material = new Material(SharedItemsCollection.Instance.itemMaterials[value]);
       }
       else
       {
-        clothes.GetComponent<PetSkinnedMeshContainer>().GetPartRenderer(upgrade).material = new Material(SharedItemsCollection.Instance.blackMaterial);
+        clothes.GetComponent<PetSkinnedMeshContainer>().GetPartRenderer(part).material = new Material(SharedItemsCollection.Instance.blackMaterial);
       }
     }
   }
@@ -420,14 +420,14 @@ public class PetInfo : MonoBehaviour
     ClearClothes(ClothesCategories.Legs, save);
   }
 
-  public void ClearClothes(ClothesCategories upgrade, bool save = true)
+  public void ClearClothes(ClothesCategories part, bool save = true)
   {
     if (save)
     {
-      DataManager.Instance.playerData.ClothesValue(upgrade, -1);
+      DataManager.Instance.playerData.ClothesValue(part, -1);
     }
 
-    clothes.GetComponent<PetSkinnedMeshContainer>().SetClothes(upgrade, null);
+    clothes.GetComponent<PetSkinnedMeshContainer>().SetClothes(part, null);
   }
 
     #endregion

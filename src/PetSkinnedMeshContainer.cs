@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class PetSkinnedMeshContainer : MonoBehaviour {
 
-  #region videbles
+  #region variables
   public List<SkinnedMeshCopier> clothesCopiers;
   public List<SkinnedMeshRenderer> meshRenders;
   #endregion
@@ -29,9 +29,9 @@ public class PetSkinnedMeshContainer : MonoBehaviour {
     /// <summary>
     /// Categories other than head, body and legs are ignored.
     /// </summary>
-    public void SetClothes(ClothesCategories upgrade, GameObject clothesToSet)
+    public void SetClothes(ClothesCategories part, GameObject clothesToSet)
     {
-        switch (upgrade)
+        switch (part)
         {
             case ClothesCategories.Head:
                 clothesCopiers[0].SetClothes(clothesToSet);

@@ -9,10 +9,10 @@ public class PositionTween : Tween
 	
 	AnimationCurve animationValues;
 	
-	public PositionTween (float animationSpeed, Vector3 start, Vector3 end, System.Action<Vector3> setter, 
+	public PositionTween (float tweenTime, Vector3 start, Vector3 end, System.Action<Vector3> setter, 
         System.Action onFinish, AnimationCurve animationValues)
 	{
-       this.tweenTime = animationSpeed;
+       this.tweenTime = tweenTime;
        this.setter = setter;
 
        this.start = start;

@@ -147,10 +147,10 @@ public class SharedItemsCollection
         GameObject instance= tryToFindPart(item,category.ToString().ToLower());
         if (instance != null)
         {
-          SharedItem itemThatIsBin = new SharedItem(allSharedItems.Count, item.name, instance, category);
-          allSharedItems.Add(itemThatIsBin);
+          SharedItem newItem = new SharedItem(allSharedItems.Count, item.name, instance, category);
+          allSharedItems.Add(newItem);
           // i counts prefabs, not items, so each category's sprite is looked up by prefab index.
-          itemThatIsBin.image = list.GetSpriteForClotheItem(i, category);
+          newItem.image = list.GetSpriteForClotheItem(i, category);
           // Each matched child must carry a Renderer.
           itemMaterials[allSharedItems.Count - 1] = instance.GetComponent<Renderer>().sharedMaterial;
           switch (category)

@@ -35,12 +35,11 @@ public class SocialConnector : UIConnector
 
     public void InitSoundButton()
     {
-        // Naming is crossed: the "icon_on" child shows while sound is enabled, "icon_off" while
-        // disabled.
-        var soundsOff = soundButton.transform.FindChild("icon_on").gameObject;
-        var soundsOn = soundButton.transform.FindChild("icon_off").gameObject;
-        soundsOn.SetActive(!Manager.Get<SoundsManager>().soundEnabled);
-        soundsOff.SetActive(Manager.Get<SoundsManager>().soundEnabled);
+        // The "icon_on" child shows while sound is enabled, "icon_off" while disabled.
+        var iconOn = soundButton.transform.FindChild("icon_on").gameObject;
+        var iconOff = soundButton.transform.FindChild("icon_off").gameObject;
+        iconOff.SetActive(!Manager.Get<SoundsManager>().soundEnabled);
+        iconOn.SetActive(Manager.Get<SoundsManager>().soundEnabled);
     }
 
     void Update()
