@@ -54,8 +54,13 @@ public class SkinnedMeshCopier : MonoBehaviour
             // Maps from the space of rootBone's parent into each bone's local space, so rootBone
             // must have a parent. If two bones share a name, the last one found overwrites the
             // earlier ones.
-            boneMatrices[bones[i].name] = bones[i].worldToLocalMatrix * rootBone.transform.parent.localToWorldMatrix;
+            boneMatrices[bones[i].name] = BoneMatrix(bones[i]);
         }
+    }
+
+    Matrix4x4 BoneMatrix(Transform bone)
+    {
+        return bone.worldToLocalMatrix * rootBone.transform.parent.localToWorldMatrix;
     }
 
     Matrix4x4 last_matrix;
@@ -136,7 +141,7 @@ public class SkinnedMeshCopier : MonoBehaviour
                 // as it stands now.
                 if (!this.boneMatrices.ContainsKey(boneTransforms[i].name))
                 {
-                    this.boneMatrices[boneTransforms[i].name] = boneTransforms[i].worldToLocalMatrix * rootBone.transform.parent.localToWorldMatrix;
+                    this.boneMatrices[boneTransforms[i].name] = BoneMatrix(boneTransforms[i]);
                 }
                 // Combines the saved bone-from-parent matrix with parent world-to-local and
                 // this object's local-to-world. The result takes this object's local space
